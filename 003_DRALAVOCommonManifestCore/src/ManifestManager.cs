@@ -488,10 +488,10 @@ namespace DRALAVO.Common.Manifest.Core
             try
             {
                 Log.Enter();
-                // Removes the root prefix and leading backslashes or spaces, e.g.
+                // Removes the root prefix and leading backslashes, slashes or spaces, e.g.
                 // "C:\Data\sub\a.txt" with root "C:\Data" gives "sub\a.txt". Replace removes every
                 // occurrence and is case-sensitive.
-                var relativePath = fileName.Replace(this.RootFolder, null).TrimStart('\\', ' ');
+                var relativePath = fileName.Replace(this.RootFolder, null).TrimStart('\\', '/', ' ');
                 return relativePath;
             }
             finally

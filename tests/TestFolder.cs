@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+
+namespace DRALAVO.Tests
+{
+    /// <summary>A fresh folder under the temp path, removed on dispose.</summary>
+    public sealed class TestFolder : IDisposable
+    {
+        public TestFolder()
+        {
+            Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dralavo-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path);
+        }
+
+        public string Path { get; }
+
+        public string File(string name, string text = null)
+        {
+            var file = System.IO.Path.Combine(Path, name);
+            if (text != null)
+            {
+                Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
+                System.IO.File.WriteAllText(file, text);
+            }
+
+            return file;
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(Path, true); } catch (IOException) { }
+        }
+    }
+}
