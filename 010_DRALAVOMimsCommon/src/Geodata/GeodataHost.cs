@@ -1,0 +1,9 @@
+namespace DRALAVO.Mims.Common.Geodata
+{
+    /// <summary>
+    /// One ArcGIS host in the result of the REST inventory task.
+    /// </summary>
+    public class GeodataHost
+    {
+    }
+}
