@@ -1,11 +1,20 @@
 using System;
 using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace DRALAVO.Tests
 {
     /// <summary>A fresh folder under the temp path, removed on dispose.</summary>
     public sealed class TestFolder : IDisposable
     {
+        /// <summary>Keeps the code's LocalApplicationData files (settings, credentials) out of the user's own.</summary>
+        static TestFolder()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dralavo-appdata-" + Guid.NewGuid().ToString("N")));
+        }
+
         public TestFolder()
         {
             Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dralavo-" + Guid.NewGuid().ToString("N"));

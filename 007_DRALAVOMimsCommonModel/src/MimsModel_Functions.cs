@@ -482,6 +482,23 @@ namespace DRALAVO.Mims.Common.Model
                 modelBuilder.Entity<MimsDeviceAssignedFeatureServiceView>().ToTable("MIMSDEVICEASSIGNEDFSVIEW");
                 modelBuilder.Entity<MimsDeviceAssignedBasemapView>().ToTable("MIMSDEVICEBASEMAPVIEW");
             }
+            else if (dc != null && dc.DatabaseType == DatabaseType.SQLite)
+            {
+                // SQLite has no xml store type, so the xml columns are plain text there.
+                modelBuilder.Entity<MimsBroker>().Property(p => p.BrokerConfiguration).HasColumnType("nvarchar");
+                modelBuilder.Entity<MimsBrokersAndJobTypesView>().Property(p => p.BrokerConfiguration).HasColumnType("nvarchar");
+                modelBuilder.Entity<MimsConfigurationXml>().Property(p => p.Xml).HasColumnType("nvarchar");
+                modelBuilder.Entity<MimsDeviceAssignedJobTypesView>().Property(p => p.JobConfiguration).HasColumnType("nvarchar");
+                modelBuilder.Entity<MimsFlattenedJobView>().Property(p => p.JobData).HasColumnType("nvarchar");
+                modelBuilder.Entity<MimsJobPayload>().Property(p => p.JobData).HasColumnType("nvarchar");
+                modelBuilder.Entity<MimsJobPayloadView>().Property(p => p.JobData).HasColumnType("nvarchar");
+                modelBuilder.Entity<MimsJobType>().Property(p => p.Configuration).HasColumnType("nvarchar");
+                modelBuilder.Entity<MimsProcess>().Property(p => p.ProcessConfiguration).HasColumnType("nvarchar");
+                modelBuilder.Entity<MimsScheduleType>().Property(p => p.ScheduleTypeConfiguration).HasColumnType("nvarchar");
+                modelBuilder.Entity<MimsScheduledJob>().Property(p => p.ScheduleData).HasColumnType("nvarchar");
+                modelBuilder.Entity<MimsScheduledJob>().Property(p => p.JobScheduleData).HasColumnType("nvarchar");
+                modelBuilder.Entity<MimsXamlDefinition>().Property(p => p.XamlDefinition).HasColumnType("nvarchar");
+            }
         }
     }
 }
