@@ -14,6 +14,7 @@ namespace DRALAVO.Mims.Common.Configuration
         /// <summary>
         /// Not a data member, so it is never filled in by deserialization.
         /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
         public MimsAddIn AddIn { get; set; }
 
         [DataMember(Order = 1)]
@@ -37,6 +38,7 @@ namespace DRALAVO.Mims.Common.Configuration
         /// <summary>
         /// Filled in at load time with the created product, not read from the package file.
         /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
         public IAddInProduct Instance { get; set; }
 
         public string TypeName 

@@ -12,6 +12,9 @@ namespace DRALAVO.Mims.Common.Configuration.Mobile
         [EnumMember(Value = "1")]
         LocalTiledLayer = 1,
 
+        [EnumMember(Value = "2")]
+        ImageService = 2,
+
         [EnumMember(Value = "3")]
         OnlineTiledLayer = 3,
 
@@ -37,7 +40,7 @@ namespace DRALAVO.Mims.Common.Configuration.Mobile
         RasterLayer = 12,
 
         /// <summary>
-        /// The numbering has gaps at 2, 4, 5 and 13; reusing them would clash with nothing here,
+        /// The numbering has gaps at 4, 5 and 13; reusing them would clash with nothing here,
         /// but stored files map by these exact numbers.
         /// </summary>
         [EnumMember(Value = "14")]
