@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using AuthenticationManager = Esri.ArcGISRuntime.Security.AuthenticationManager;
 using System.Resources;
 using System.Threading;
 using System.Threading.Tasks;
@@ -251,7 +252,7 @@ namespace DRALAVO.Mims.Common.License
 
                 if (licenseResult != null)
                 {
-                    return licenseResult.LicenseStatus;
+                    return (ArcGISLicenseStatus)licenseResult.LicenseStatus;
                 }
 
                 return ArcGISLicenseStatus.Invalid;
@@ -609,7 +610,7 @@ namespace DRALAVO.Mims.Common.License
                     return ArcGISLicenseStatus.WrongUserLevel;
                 }
 
-                return license.LicenseStatus;
+                return (ArcGISLicenseStatus)license.LicenseStatus;
             }
             finally
             {
