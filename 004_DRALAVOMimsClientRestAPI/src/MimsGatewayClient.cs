@@ -123,11 +123,12 @@ namespace DRALAVO.Mims.Client.RestAPI
                 {
                     DateTime utc = DateTime.UtcNow;
                     var Token = new JwtSecurityToken(Connection.JwtToken);
-                    // A stored token that is valid at this moment returns early, before API is
-                    // assigned. On a new client, API then stays null.
+                    // A stored token that is valid at this moment is used as it is: the API is
+                    // created with it and no new token is requested.
                     if (Token != null && Token.ValidFrom <= utc && Token.ValidTo >= utc)
                     {
                         Log.Debug("JWT token is valid");
+                        API = new MimsGatewayRestAPI(Connection);
                         return; // we have a valid JWT token
                     }
 
@@ -195,10 +196,10 @@ namespace DRALAVO.Mims.Client.RestAPI
                     {
                         if (string.IsNullOrEmpty(Connection.JwtToken))
                         {
-                            // The empty access and refresh tokens fill the first two placeholders,
-                            // which this URL does not contain. Only the password makes the handler
-                            // send explicit credentials.
-                            Connection.JwtToken = await JwtHttpRequest(Connection.Url + "api/users/updateAuth?username={0}", "", "", Connection.UserName, Connection.Password);
+                            // The empty access and refresh tokens fill placeholders {0} and {1},
+                            // which this URL does not contain; {2} takes the user name. Only the
+                            // password makes the handler send explicit credentials.
+                            Connection.JwtToken = await JwtHttpRequest(Connection.Url + "api/users/updateAuth?username={2}", "", "", Connection.UserName, Connection.Password);
                         }
                     }
                     else

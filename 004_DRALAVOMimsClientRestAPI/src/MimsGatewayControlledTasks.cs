@@ -145,7 +145,7 @@ namespace DRALAVO.Mims.Client.RestAPI
 
 					// Special case for the service was unable to handle the request. Serialized error string is the only
 					// way we can determine what the server issue was and report it.
-                    if (requestStatus == RequestStatus.Error)
+                    if (requestStatus == RequestStatus.Failed)
 					{
 						// On error, the server's ResultData is read as a JSON string. The record
 						// is deleted before the throw so that a failed request leaves nothing
@@ -269,7 +269,7 @@ namespace DRALAVO.Mims.Client.RestAPI
 				Log?.Enter(nameof(IsRequestComplete));
                 // Both Complete and Error are final states. Any other status, including Unknown,
                 // keeps a caller polling.
-                return status == RequestStatus.Complete || status == RequestStatus.Error;
+                return status == RequestStatus.Complete || status == RequestStatus.Failed;
             }
             finally
             {
@@ -359,7 +359,7 @@ namespace DRALAVO.Mims.Client.RestAPI
 				MimsControlledTaskRequest rest = new MimsControlledTaskRequest()
 				{
 					ID = requestId,
-					Status = RequestStatus.Unknown,
+					Status = RequestStatus.None,
 					TaskID = taskId,
 					RequestData = JsonConvert.SerializeObject(requestData),
 					RequestUserName = string.IsNullOrWhiteSpace(requestData?.RequestUserName) ? "Unknown": requestData.RequestUserName,
