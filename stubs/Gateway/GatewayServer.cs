@@ -43,6 +43,7 @@ namespace DRALAVO.Mims.Gateway.StandIn
             listener.Prefixes.Add(Url);
             AddAuthenticationRoutes();
             AddFileRoutes();
+            AddAreaRoutes();
         }
 
         public string Url { get; }
