@@ -133,7 +133,7 @@ namespace DRALAVO.Mims.Office.Configuration.Core
 			        // Portal-named-user servers take the portal account's user name and mode. In
 			        // ServiceWide mode the server's own password is kept; otherwise the portal
 			        // password replaces it.
-			        if (server.AuthenticationMode == ServerAuthenticationMode.PortalNamedUser)
+			        if (server.AuthenticationMode == ServerAuthenticationMode.Federated)
 			        {
 			            if (serverCredentials.UserAuthenticationMode == UserAuthenticationMode.ServiceWide)
 			            {
