@@ -16,7 +16,6 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.CommandWpf;
 using Squirrel;
-using NuGet;
 
 using DRALAVO.Common.Logging;
 
@@ -581,7 +580,7 @@ namespace DRALAVO.Mims.Office.Configuration.Application.ViewModel
                 AddInPaths = new List<IAddInPath>();
                 AddInPaths.Add(new AddInPath(AddInsFolder, false));
 
-                AddInManager = new AddInManager(this, AddInPaths, MimsAddInType.Configuration);
+                AddInManager = new AddInManager(this, AddInPaths, MimsAddInType.MimsConfiguration);
             }
             finally
             {
@@ -926,7 +925,7 @@ namespace DRALAVO.Mims.Office.Configuration.Application.ViewModel
 					AppClientID = authInfo.AppId;
 					PortalAuthenticationMode = authInfo.PortalAuthenticationMode;
 
-					if (authInfo.UserAuthenticationMode == UserAuthenticationMode.Oauth)
+					if (authInfo.UserAuthenticationMode == UserAuthenticationMode.OAuth)
 					{
 						UseOauthAuth = true;
 					}
@@ -1208,7 +1207,7 @@ namespace DRALAVO.Mims.Office.Configuration.Application.ViewModel
 				}
 
 				IList<string> addInDirs = new List<string>();
-				var addInFiles = await GatewayClient.AddIns.GetFileStatesAsync(AddInCategory.Synced);
+				var addInFiles = await GatewayClient.AddIns.GetFileStatesAsync(AddInCategory.Configuration);
 
 				foreach (var file in addInFiles)
 				{
