@@ -140,32 +140,8 @@ namespace DRALAVO.Mims.Common.Model.Framework
     /// the connection file as MimsDatabaseConnectionDetails.xml.
     /// </summary>
     [DataContract]
-    public class MimsDatabaseConnectionDetails
+    public class MimsDatabaseConnectionDetails : DatabaseConnection
     {
-        [DataMember]
-        public DatabaseType DatabaseType { get; set; }
-
-        [DataMember]
-        public string ServerName { get; set; }
-
-        [DataMember]
-        public string DatabaseName { get; set; }
-
-        [DataMember]
-        public int Port { get; set; }
-
-        [DataMember]
-        public string UserName { get; set; }
-
-        [DataMember]
-        public string Password { get; set; }
-
-        [DataMember]
-        public string ConnectionString { get; set; }
-
-        [DataMember]
-        public bool OverrideDefaultConnectionString { get; set; }
-
         public static void SaveMimsDatabaseConnection(MimsDatabaseConnectionDetails details)
         {
             new FileModelPersistence().SerializeEncrypted(details, ConnectionFileModelPersistence.GetPath("MimsDatabaseConnectionDetails.xml"));
