@@ -23,8 +23,8 @@ namespace DRALAVO.Mims.Gateway.StandIn
             Rows("api/configuration/xaml", "ConfigurationXamls", "XamlDescription");
             Rows("api/configuration/syncset", "SyncSets", "SyncSetName");
             On("GET", "api/configuration/syncsets", call => Store.Table("SyncSets"));
-            Rows("api/configuration/dataservices", "DataServices", "ClientServiceName");
             On("DELETE", "api/configuration/dataservices/{id}", call => new { Bool = Store.Delete("DataServices", call.Id(0)) });
+            Rows("api/configuration/dataservices", "DataServices", "ClientServiceName");
             Rows("api/configuration/itemtypes", "ItemTypes", "DisplayName");
             On("GET", "api/configuration/itemtypes/{id}/items", call => Store.Where("Items", "TypeID", call.Args[0]));
             On("PUT", "api/configuration/items", call => new { Bool = call.Json().Children<JObject>().Select(i => Store.Upsert("Items", i)).ToList().Any() });
