@@ -86,8 +86,7 @@ namespace DRALAVO.Mims.Gateway.StandIn
             });
             On("DELETE", groups + "/{group}/items/{item}", call =>
             {
-                Store.Where("GroupItems", "GroupID", call.Args[0]).Where(l => Store.Matches(l["ItemID"], call.Args[1])).ToList().ForEach(l => l.Remove());
-                Store.Save();
+                Unlink("GroupItems", "GroupID", "ItemID", call.Args[0], id => id == call.Id(1));
                 return IdReply(call.Id(1));
             });
             Links(groups + "/{group}/snapshots", "GroupSnapshots", "GroupID", "SnapshotID", "Snapshots");

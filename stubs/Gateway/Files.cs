@@ -15,7 +15,7 @@ namespace DRALAVO.Mims.Gateway.StandIn
 {
     public partial class GatewayServer
     {
-        private string AddInSyncSetName => (string)Store.Settings["AddInSyncSet"] ?? "MIMS AddIns";
+        private JObject AddInSyncSet => Store.Where("SyncSets", "SyncSetName", (string)Store.Settings["AddInSyncSet"] ?? "MIMS AddIns").FirstOrDefault();
 
         private static string Category(JToken fileState)
         {
@@ -37,7 +37,7 @@ namespace DRALAVO.Mims.Gateway.StandIn
                 return Store.Delete("FileStates", call.Id(1)) ? IdReply(call.Id(1)) : new Reply { Status = 404 };
             });
 
-            On("GET", "api/addins/syncset", call => Store.Where("SyncSets", "SyncSetName", AddInSyncSetName).FirstOrDefault());
+            On("GET", "api/addins/syncset", call => AddInSyncSet);
             On("GET", "api/addins/filestate", call => AddInFileStates(null));
             On("GET", "api/addins/filestate/{category}", call => AddInFileStates(call.Args[0]));
             On("GET", "api/addins/metadata", call => Store.Table("AddIns"));
@@ -46,7 +46,7 @@ namespace DRALAVO.Mims.Gateway.StandIn
 
         private object AddInFileStates(string category)
         {
-            var syncSet = Store.Where("SyncSets", "SyncSetName", AddInSyncSetName).FirstOrDefault();
+            var syncSet = AddInSyncSet;
             return Store.Where("FileStates", "SyncSetID", syncSet == null ? System.Guid.Empty : Store.Id(syncSet))
                 .Where(f => category == null || Category(f).Equals(category, StringComparison.OrdinalIgnoreCase));
         }
@@ -71,8 +71,8 @@ namespace DRALAVO.Mims.Gateway.StandIn
                 parts.Single(p => p != statePart).ReadAsStreamAsync().Result.CopyTo(file);
             }
 
-            var syncSet = Store.Find("SyncSets", call.Id(0));
-            if (syncSet != null && Store.Matches(syncSet["SyncSetName"], AddInSyncSetName))
+            var addInSyncSet = AddInSyncSet;
+            if (addInSyncSet != null && Store.Id(addInSyncSet) == call.Id(0))
             {
                 Store.Upsert("AddIns", AddInMetadata(path, fileState, call.User));
             }
