@@ -1,8 +1,5 @@
 using System;
-using System.Data.Common;
 using System.Data.Entity;
-using System.Data.Entity.Core.Common;
-using System.Data.Entity.Infrastructure;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
@@ -14,24 +11,6 @@ using Xunit;
 
 namespace DRALAVO.Tests
 {
-    /// <summary>
-    /// How a host of the model configures Entity Framework for SQLite under Mono.
-    /// </summary>
-    public class SQLiteHostConfiguration : DbConfiguration, IDbProviderFactoryResolver
-    {
-        public SQLiteHostConfiguration()
-        {
-            SetProviderFactory("System.Data.SQLite", SQLiteFactory.Instance);
-            SetProviderServices("System.Data.SQLite", (DbProviderServices)System.Data.SQLite.EF6.SQLiteProviderFactory.Instance.GetService(typeof(DbProviderServices)));
-            SetProviderFactoryResolver(this);
-        }
-
-        public DbProviderFactory ResolveProviderFactory(DbConnection connection)
-        {
-            return connection is SQLiteConnection ? SQLiteFactory.Instance : DbProviderFactories.GetFactory(connection);
-        }
-    }
-
     public class ModelTests
     {
         [Fact]
@@ -77,10 +56,10 @@ namespace DRALAVO.Tests
                     command.ExecuteNonQuery();
                 }
 
-                DbConfiguration.SetConfiguration(new SQLiteHostConfiguration());
                 MimsModel.SetDatabaseConnection(new DatabaseConnection { DatabaseType = DatabaseType.SQLite, DatabaseName = database });
                 var syncSetId = Guid.NewGuid();
                 var parentId = Guid.NewGuid();
+                var userId = Guid.NewGuid();
                 using (var model = new MimsModel())
                 {
                     var syncSet = new MimsSyncSet { ID = syncSetId, SyncSetName = "Maps", ServerFolderName = "maps" };
@@ -89,6 +68,10 @@ namespace DRALAVO.Tests
                     model.MimsConfigurationGroups.Add(new MimsConfigurationGroup { ID = parentId, Name = "Parent" });
                     model.MimsConfigurationGroups.Add(new MimsConfigurationGroup { ID = Guid.NewGuid(), Name = "Child", ParentID = parentId });
                     model.MimsConfigurationXmls.Add(new MimsConfigurationXml { ID = Guid.NewGuid(), Description = "x", Xml = "<a/>" });
+                    var user = new MimsUser { ID = userId, Name = "ann", Active = true };
+                    model.MimsRoles.Add(new MimsRole { Name = "mims-configuration", RoleAssignments = new[] { new MimsRoleAssignment { User = user } } });
+                    model.MimsLogs.Add(new MimsLog { LogID = Guid.NewGuid(), Date = DateTime.Now, Thread = "1", Level = "INFO", Logger = "test", Message = "saved" });
+                    model.MimsLogs.Add(new MimsLog { LogID = Guid.NewGuid(), Date = DateTime.Now, Thread = "1", Level = "INFO", Logger = "test", Message = "again" });
                     model.SaveChanges();
                 }
 
@@ -100,6 +83,12 @@ namespace DRALAVO.Tests
                     var parent = model.MimsConfigurationGroups.Include(g => g.Children).Single(g => g.ID == parentId);
                     Assert.Equal("Child", parent.Children.Single().Name);
                     Assert.Equal("<a/>", model.MimsConfigurationXmls.Single().Xml);
+                    var role = model.MimsRoles.Include(r => r.RoleAssignments).Single();
+                    Assert.NotEqual(Guid.Empty, role.Id);
+                    var assignment = role.RoleAssignments.Single();
+                    Assert.NotEqual(Guid.Empty, assignment.Id);
+                    Assert.Equal(userId, assignment.UserId);
+                    Assert.Equal(2, model.MimsLogs.Select(l => l.Id).Distinct().Count());
                 }
             }
         }
