@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using DRALAVO.Common.Configuration;
@@ -15,10 +16,10 @@ namespace DRALAVO.Tests
         {
             using (var folder = new TestFolder())
             {
-                var name = Path.GetFileName(folder.Path);
+                Paths.SetLocalPath(ConfigurationWords.DataRoot, folder.Path);
                 var config = folder.File("log.config",
                     "<log4net><appender name=\"f\" type=\"DRALAVO.Common.Logging.FileAppender, DRALAVO.Common.Logging\">" +
-                    $"<file value=\"$temp{name}/out.log\" /><layout type=\"log4net.Layout.PatternLayout\"><conversionPattern value=\"%message%newline\" /></layout></appender>" +
+                    "<file value=\"$data/out.log\" /><layout type=\"log4net.Layout.PatternLayout\"><conversionPattern value=\"%message%newline\" /></layout></appender>" +
                     "<root><level value=\"DEBUG\" /><appender-ref ref=\"f\" /></root></log4net>");
                 var log = LogManager.GetLogger(typeof(CommonTests), config, false);
                 log.Info("hello from the test");
@@ -38,6 +39,15 @@ namespace DRALAVO.Tests
                 Paths.SetLocalPath(ConfigurationWords.DataRoot, folder.Path);
                 Assert.Equal(folder.Path + "\\x", Paths.GetLocalPath("$data\\x"));
                 Assert.Equal(folder.Path, Paths.LocalPathValueFromEnum(ConfigurationWords.DataRoot));
+                // $app is the entry assembly's folder, which only a domain that runs a program has.
+                var program = AppDomain.CreateDomain("program", null, AppDomain.CurrentDomain.SetupInformation);
+                program.ExecuteAssembly(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MimsGateway.exe"));
+                program.DoCallBack(() => AppDomain.CurrentDomain.SetData("app", Paths.GetLocalPath("$app")));
+                Assert.Equal(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'), program.GetData("app"));
+                AppDomain.Unload(program);
+                Paths.SetLocalPath(ConfigurationWords.ApplicationRoot, "/opt/mims");
+                Assert.Equal("/opt/mims\\plugins", Paths.GetLocalPath("$app\\plugins"));
+                Assert.Equal("/opt/mims", Paths.LocalPathValueFromEnum(ConfigurationWords.ApplicationRoot));
                 Assert.Equal("plain", Paths.GetLocalPath("plain"));
                 Assert.True(Paths.IsStringContext("metadata=res://*/M.csdl;provider connection string=&quot;data source=x;Journal Mode=WAL&quot;"));
                 Assert.False(Paths.IsStringContext("data source=x"));

@@ -9,9 +9,13 @@ namespace DRALAVO.Tests
     /// <summary>A fresh folder under the temp path, removed on dispose.</summary>
     public sealed class TestFolder : IDisposable
     {
-        /// <summary>Keeps the code's LocalApplicationData files (settings, credentials) out of the user's own.</summary>
+        /// <summary>
+        /// Keeps the code's LocalApplicationData files (settings, credentials) out of the user's own,
+        /// and the data roots that Paths writes out of the machine's registry (Mono's machine store).
+        /// </summary>
         static TestFolder()
         {
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dralavo-registry-" + Guid.NewGuid().ToString("N")));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dralavo-appdata-" + Guid.NewGuid().ToString("N")));
         }
 

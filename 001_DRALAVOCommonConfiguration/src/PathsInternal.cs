@@ -62,7 +62,7 @@ namespace DRALAVO.Common.Configuration
                         else if (path.Contains("$app"))
                         {
                               ParseRegistryKeyWords(ConfigurationWords.ApplicationRoot);
-                              return path.Replace("$app", AppPath);
+                              return path.Replace("$app", appPath);
                         }
                         else if (path.Contains("$userdatalocal"))
                         {
@@ -164,11 +164,11 @@ namespace DRALAVO.Common.Configuration
                               }
                               return serverDataRoot;
                         case ConfigurationWords.ApplicationRoot:
-                              if (AppPath == null)
+                              if (appPath == null)
                               {
                                     ParseRegistryKeyWords(pathKey);
                               }
-                              return AppPath;
+                              return appPath;
                         default:
                               throw new Exception("Configuration Word enum does not exist");
                   }
@@ -460,7 +460,7 @@ namespace DRALAVO.Common.Configuration
             {
                   get
                   {
-                        return Path.GetDirectoryName(Assembly.GetEntryAssembly().GetName().CodeBase.Replace("file:///", string.Empty));
+                        return Path.GetDirectoryName(new Uri(Assembly.GetEntryAssembly().GetName().CodeBase).LocalPath);
                   }
             }
             #endregion

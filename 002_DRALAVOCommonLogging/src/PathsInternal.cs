@@ -13,14 +13,14 @@ namespace DRALAVO.Common.Logging
         /// <summary>
         /// The Wow6432Node variants below are the paths a 32-bit view uses on a 64-bit system.
         /// </summary>
-        private const string DATAROOTKEY = @"Software\ALDEFEN Innovations, LLC\MIMS\Paths";
+        private const string DATAROOTKEY = @"Software\Northwind Utilities Group\MIMS\Paths";
 
-        private const string DATAROOTKEY6432 = @"Software\Wow6432Node\ALDEFEN Innovations, LLC\MIMS\Paths";
+        private const string DATAROOTKEY6432 = @"Software\Wow6432Node\Northwind Utilities Group\MIMS\Paths";
 
-        private const string MIMSINSTALLDIRKEY = @"Software\ALDEFEN Innovations, LLC\MIMS\Products\MIMS Gateway";
+        private const string MIMSINSTALLDIRKEY = @"Software\Northwind Utilities Group\MIMS\Products\MIMS Gateway";
 
         private const string MIMSINSTALLDIRKEY6432 =
-            @"Software\Wow6432Node\ALDEFEN Innovations, LLC\MIMS\Products\MIMS Gateway";
+            @"Software\Wow6432Node\Northwind Utilities Group\MIMS\Products\MIMS Gateway";
 
         private const string SERVERINSTALLDIRVALUE = "InstallDir";
 
@@ -81,7 +81,7 @@ namespace DRALAVO.Common.Logging
             if (path.Contains("$app"))
             {
                 ParseRegistryKeyWords(ConfigurationWords.ApplicationRoot);
-                return path.Replace("$app", PathsInternal.AppPath);
+                return path.Replace("$app", PathsInternal.appPath);
             }
 
 
@@ -187,10 +187,10 @@ namespace DRALAVO.Common.Logging
                     return PathsInternal.serverDataRoot;
 
                 case ConfigurationWords.ApplicationRoot:
-                    if (AppPath == null)
+                    if (appPath == null)
                         PathsInternal.ParseRegistryKeyWords(pathKey);
 
-                    return AppPath;
+                    return appPath;
 
                 default:
                     throw new Exception("Configuration Word enum does not exist");
@@ -442,7 +442,7 @@ namespace DRALAVO.Common.Logging
         {
             get
             {
-                return Path.GetDirectoryName(Assembly.GetEntryAssembly().GetName().CodeBase.Replace("file:///", String.Empty));
+                return Path.GetDirectoryName(new Uri(Assembly.GetEntryAssembly().GetName().CodeBase).LocalPath);
             }
         }
         #endregion Private Methods
