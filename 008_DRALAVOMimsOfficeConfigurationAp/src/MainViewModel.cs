@@ -807,9 +807,9 @@ namespace DRALAVO.Mims.Office.Configuration.Application.ViewModel
 
 				AddInManager.CleanupAddIns();
 
-				await UploadLogFile();
-
 				SaveSetings();
+
+				await UploadLogFile();
 			}
 			catch (Exception ex)
 			{
