@@ -35,13 +35,15 @@ namespace DRALAVO.Tests
 
                 var xsd = folder.File("AddIn.xml",
                     "<MimsAddInConfiguration xmlns=\"http://schemas.soltevo.com/Mims/AddIns\"><Name>Maps</Name><Version>1.0</Version>" +
-                    "<Targets><Target name=\"MimsConfiguration\" version=\"2\" /></Targets>" +
-                    "<AddIn library=\"Maps.dll\" canDelete=\"true\"><Configuration><Extensions><Extension /></Extensions></Configuration></AddIn></MimsAddInConfiguration>");
+                    "<Targets><Target name=\"MimsMobileConfiguration\" version=\"2\" /></Targets>" +
+                    "<AddIn library=\"Maps.dll\" canDelete=\"true\"><Configuration><Extensions><Extension /></Extensions></Configuration><Snapshot><id>parcels</id></Snapshot></AddIn></MimsAddInConfiguration>");
                 var configuration = MimsAddInConfiguration.Load(xsd);
                 Assert.Equal("Maps", configuration.Name);
-                Assert.Equal(ST_Product.MimsConfiguration, configuration.Targets.Single().name);
+                Assert.Equal(ST_Product.MimsMobileConfiguration, configuration.Targets.Single().name);
+                Assert.Equal("2", configuration.Targets.Single().version);
                 Assert.Equal("Maps.dll", configuration.AddIn.library);
-                Assert.IsType<CT_Configuration>(configuration.AddIn.Items.Single());
+                Assert.IsType<CT_Configuration>(configuration.AddIn.Items.First());
+                Assert.Equal("parcels", configuration.AddIn.Items.OfType<CT_Snapshot>().Single().Items.Single());
             }
         }
 

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using DRALAVO.Mims.Common;
 using DRALAVO.Mims.Common.Geodata;
 using DRALAVO.Mims.Common.Model;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace DRALAVO.Tests
@@ -56,8 +57,16 @@ namespace DRALAVO.Tests
         public async Task ConfigurationSettingsAndDocumentsAreStored()
         {
             var configuration = gateway.Client().Configuration;
-            await configuration.SaveClientConfigurationAsync(new MimsClientConfiguration { ClientConfigurationID = Guid.NewGuid(), RootDirectory = "/data", CheckIntervalInMinutes = 7 });
+            var client = new MimsClientConfiguration { ClientConfigurationID = Guid.NewGuid(), RootDirectory = "/data", CheckIntervalInMinutes = 7 };
+            Assert.Equal(client.ClientConfigurationID, (await configuration.SaveClientConfigurationAsync(client)).Guid);
             Assert.Equal(7, (await configuration.GetClientConfigurationAsync()).CheckIntervalInMinutes);
+
+            var classId = Guid.NewGuid();
+            gateway.Server.Store.Upsert("ConfigurationClasses", new JObject { ["ClassID"] = classId, ["ClassName"] = "Parcels.Extract" });
+            var snapshot = new MimsSnapshotConfiguration { SnapshotDirectory = "/snapshots" };
+            snapshot.Plugins.Add(new MimsSnapshotPlugin { ID = Guid.NewGuid(), ClassID = classId });
+            await configuration.SaveSnapshotConfigurationAsync(snapshot);
+            Assert.Equal(snapshot.Plugins.Single().ID, (await configuration.GetSnapshotPluginByNameAsync("Parcels.Extract")).Single().ID);
 
             var xml = new MimsConfigurationXml { ID = Guid.NewGuid(), Description = "NamedUserCredentials", Xml = "<a/>" };
             await configuration.SaveConfigurationXmlAsync(xml);

@@ -39,6 +39,17 @@ namespace DRALAVO.Tests
                 Assert.Equal(ArcGISLicenseStatus.Invalid, await named.InitializeArcGISRuntime());
                 Assert.False(named.IsInitialized);
                 Assert.False(named.IsEditLicense);
+
+                var cached = new ArcGISLicenseManager
+                {
+                    Configuration = Configuration(portal),
+                    NamedUserCredentials = new NamedUserCredentials { PortalURI = portal.PortalURI, PortalUserName = "ann", UserAuthenticationMode = UserAuthenticationMode.OAuth },
+                    LicenseJson = "{\"licenseString\":\"cached\"}"
+                };
+                Assert.Equal(ArcGISLicenseStatus.Invalid, await cached.InitializeArcGISRuntime());
+                cached.EditLicenseRequired = true;
+                Assert.Equal(ArcGISLicenseStatus.WrongUserLevel, await cached.InitializeArcGISRuntime());
+                Assert.Null(cached.LicenseJson);
             }
         }
 

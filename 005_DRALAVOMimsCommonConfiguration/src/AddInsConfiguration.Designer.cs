@@ -198,7 +198,7 @@ namespace DRALAVO.Mims.Common.Configuration {
     [SerializableAttribute()]
     [DebuggerStepThroughAttribute()]
     [DesignerCategoryAttribute("code")]
-    [XmlTypeAttribute(AnonymousType = true, Namespace = "http://schemas.vendor.example/Mims/AddIns")]
+    [XmlTypeAttribute(AnonymousType = true, Namespace = "http://schemas.soltevo.com/Mims/AddIns")]
     public class MimsAddInConfigurationTarget
     {
         private ST_Product nameField;
@@ -224,7 +224,7 @@ namespace DRALAVO.Mims.Common.Configuration {
     [SerializableAttribute()]
     [DebuggerStepThroughAttribute()]
     [DesignerCategoryAttribute("code")]
-    [XmlTypeAttribute(Namespace = "http://schemas.vendor.example/Mims/AddIns")]
+    [XmlTypeAttribute(Namespace = "http://schemas.soltevo.com/Mims/AddIns")]
     public class CT_Snapshot
     {
         private object[] itemsField;

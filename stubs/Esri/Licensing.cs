@@ -3,6 +3,8 @@
 // makes one valid.
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Esri.ArcGISRuntime
 {
@@ -31,16 +33,25 @@ namespace Esri.ArcGISRuntime
         public LicenseStatus LicenseStatus => LicenseStatus.Invalid;
     }
 
+    /// <summary>
+    /// Licence information as its JSON object. Reading it grants nothing: a licence set from it
+    /// is still Invalid.
+    /// </summary>
     public class LicenseInfo
     {
+        private string json = "{}";
+
         public string ToJson()
         {
-            return "{}";
+            return json;
         }
 
+        /// <summary>
+        /// Text that is not a JSON object throws.
+        /// </summary>
         public static LicenseInfo FromJson(string json)
         {
-            throw new ArgumentException("The licence information is not valid.", nameof(json));
+            return new LicenseInfo { json = JObject.Parse(json).ToString(Formatting.None) };
         }
     }
 

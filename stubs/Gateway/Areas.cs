@@ -20,24 +20,34 @@ namespace DRALAVO.Mims.Gateway.StandIn
             Rows("api/users", "Users", "Name");
             Rows("api/devices", "Devices", "Name");
             Rows("api/configuration/xml", "ConfigurationXmls", "Description");
-            Rows("api/configuration/xaml", "ConfigurationXamls", "XamlDescription");
-            Rows("api/configuration/syncset", "SyncSets", "SyncSetName");
+            Rows("api/configuration/xaml", "ConfigurationXamls", "XamlDescription", "list get put");
+            Rows("api/configuration/syncset", "SyncSets", "SyncSetName", "get put delete");
             On("GET", "api/configuration/syncsets", call => Store.Table("SyncSets"));
             On("DELETE", "api/configuration/dataservices/{id}", call => new { Bool = Store.Delete("DataServices", call.Id(0)) });
-            Rows("api/configuration/dataservices", "DataServices", "ClientServiceName");
-            Rows("api/configuration/itemtypes", "ItemTypes", "DisplayName");
+            Rows("api/configuration/dataservices", "DataServices", "ClientServiceName", "list get put");
+            Rows("api/configuration/itemtypes", "ItemTypes", "DisplayName", "list put delete");
             On("GET", "api/configuration/itemtypes/{id}/items", call => Store.Where("Items", "TypeID", call.Args[0]));
             On("PUT", "api/configuration/items", call => new { Bool = call.Json().Children<JObject>().Select(i => Store.Upsert("Items", i)).ToList().Any() });
             On("GET", "api/configuration/snapshot/plugins", call => Store.Table("SnapshotPlugins"));
             On("GET", "api/configuration/snapshot/plugins/{name}", call => Guid.TryParse(call.Args[0], out var id) ? (object)Store.Find("SnapshotPlugins", id)
-                : Store.Table("SnapshotPlugins").Where(p => Store.Where("ConfigurationClasses", "ID", p["ClassID"]).Any(c => Store.Matches(c["ClassName"], call.Args[0]) || Store.Matches(c["DisplayName"], call.Args[0]))));
+                : Store.Table("SnapshotPlugins").Where(p => Store.Where("ConfigurationClasses", "ClassID", p["ClassID"]).Any(c => Store.Matches(c["ClassName"], call.Args[0]) || Store.Matches(c["DisplayName"], call.Args[0]))));
             foreach (var setting in new[] { "avl", "client", "server", "snapshot" })
             {
                 On("GET", "api/configuration/" + setting, call => Store.Table("Setting-" + setting).FirstOrDefault());
                 On("PUT", "api/configuration/" + setting, call =>
                 {
+                    var row = (JObject)call.Json();
                     Store.Table("Setting-" + setting).Clear();
-                    return IdReply(Store.Upsert("Setting-" + setting, (JObject)call.Json()));
+                    var id = Store.Upsert("Setting-" + setting, row);
+
+                    // The snapshot configuration carries its plugins, which are listed on their own.
+                    foreach (var plugin in row["Plugins"]?.Children<JObject>() ?? Enumerable.Empty<JObject>())
+                    {
+                        plugin["SnapshotID"] = id;
+                        Store.Upsert("SnapshotPlugins", plugin);
+                    }
+
+                    return IdReply(id);
                 });
             }
 
@@ -48,14 +58,30 @@ namespace DRALAVO.Mims.Gateway.StandIn
         }
 
         /// <summary>
-        /// All rows, one by id or those by name, saved from the body, deleted by id.
+        /// The rows of a table, as far as the client calls them: all rows (list), one by id or
+        /// those by name (get), saved from the body (put), deleted by id (delete).
         /// </summary>
-        private void Rows(string route, string table, string nameField)
+        private void Rows(string route, string table, string nameField, string calls = "list get put delete")
         {
-            On("GET", route, call => Store.Table(table));
-            On("GET", route + "/{name}", call => Guid.TryParse(call.Args[0], out var id) ? (object)Store.Find(table, id) : Store.Where(table, nameField, call.Args[0]));
-            On("PUT", route, call => IdReply(Store.Upsert(table, (JObject)call.Json())));
-            On("DELETE", route + "/{id}", call => Store.Delete(table, call.Id(0)) ? IdReply(call.Id(0)) : new Reply { Status = 404 });
+            if (calls.Contains("list"))
+            {
+                On("GET", route, call => Store.Table(table));
+            }
+
+            if (calls.Contains("get"))
+            {
+                On("GET", route + "/{name}", call => Guid.TryParse(call.Args[0], out var id) ? (object)Store.Find(table, id) : Store.Where(table, nameField, call.Args[0]));
+            }
+
+            if (calls.Contains("put"))
+            {
+                On("PUT", route, call => IdReply(Store.Upsert(table, (JObject)call.Json())));
+            }
+
+            if (calls.Contains("delete"))
+            {
+                On("DELETE", route + "/{id}", call => Store.Delete(table, call.Id(0)) ? IdReply(call.Id(0)) : new Reply { Status = 404 });
+            }
         }
 
         private void AddGroupRoutes()
@@ -91,7 +117,7 @@ namespace DRALAVO.Mims.Gateway.StandIn
             });
             Links(groups + "/{group}/snapshots", "GroupSnapshots", "GroupID", "SnapshotID", "Snapshots");
             Links(groups + "/{group}/incrementals", "GroupIncrementals", "ConfigurationGroupID", "IncrementalID", "Incrementals");
-            Links(groups + "/{group}/basemaps", "GroupBasemaps", "GroupID", "BasemapID", "Basemaps");
+            Links(groups + "/{group}/basemaps", "GroupBasemaps", "GroupID", "BasemapID", "Basemaps", cleanup: false);
             On("GET", groups + "/{group}/webmaps", call => Store.Where("GroupWebMaps", "GroupID", call.Args[0]));
             On("PUT", groups + "/{group}/webmaps", call =>
             {
@@ -115,17 +141,22 @@ namespace DRALAVO.Mims.Gateway.StandIn
         }
 
         /// <summary>
-        /// The rows linked to a group: listed, linked by a GET, unlinked, and cleaned up to a list.
+        /// The rows linked to a group: listed, linked by a GET, unlinked, and, where the client
+        /// calls it, cleaned up to a list.
         /// </summary>
-        private void Links(string route, string table, string groupField, string itemField, string itemTable)
+        private void Links(string route, string table, string groupField, string itemField, string itemTable, bool cleanup = true)
         {
             On("GET", route, call => Store.Where(table, groupField, call.Args[0]).Select(l => Store.Find(itemTable, l[itemField].ToObject<Guid>())).Where(i => i != null).ToList());
-            On("PUT", route + "/cleanup", call =>
+            if (cleanup)
             {
-                var keep = call.Json().Select(t => t["Guid"].ToObject<Guid>()).ToList();
-                Unlink(table, groupField, itemField, call.Args[0], id => !keep.Contains(id));
-                return new { Bool = true };
-            });
+                On("PUT", route + "/cleanup", call =>
+                {
+                    var keep = call.Json().Select(t => t["Guid"].ToObject<Guid>()).ToList();
+                    Unlink(table, groupField, itemField, call.Args[0], id => !keep.Contains(id));
+                    return new { Bool = true };
+                });
+            }
+
             On("GET", route + "/{item}", call =>
             {
                 var link = Store.Where(table, groupField, call.Args[0]).FirstOrDefault(l => Store.Matches(l[itemField], call.Args[1]));
@@ -271,11 +302,11 @@ namespace DRALAVO.Mims.Gateway.StandIn
                 return new { Bool = device != null };
             });
             On("GET", ags + "/refreshassignments/{group}", call => new { Bool = Store.Find("Groups", call.Id(0)) != null });
-            Rows("api/geodata/snapshots", "Snapshots", "Name");
+            Rows("api/geodata/snapshots", "Snapshots", "Name", "list put delete");
             On("GET", "api/geodata/snapshots/assigned/{device}", call => Assigned(call.Args[0], "GroupSnapshots", "GroupID", "SnapshotID", "Snapshots", Viewed));
-            Rows("api/geodata/basemaps", "Basemaps", "Name");
+            Rows("api/geodata/basemaps", "Basemaps", "Name", "list put delete");
             On("GET", "api/geodata/basemaps/assigned/{device}", call => Assigned(call.Args[0], "GroupBasemaps", "GroupID", "BasemapID", "Basemaps", Viewed));
-            Rows("api/geodata/webmaps", "WebMaps", "Name");
+            Rows("api/geodata/webmaps", "WebMaps", "Name", "list put delete");
             On("GET", "api/geodata/webmaps/assigned/{device}", call => Assigned(call.Args[0], "GroupWebMaps", "GroupID", "WebMapID", "WebMaps", (link, webMap, device) =>
             {
                 var view = Viewed(link, webMap, device);

@@ -56,7 +56,7 @@ namespace DRALAVO.Mims.Gateway.StandIn
         /// </summary>
         private object Upload(Call call)
         {
-            var content = new StreamContent(call.Request.InputStream);
+            var content = new ByteArrayContent(call.Body);
             content.Headers.ContentType = MediaTypeHeaderValue.Parse(call.Request.ContentType);
             var parts = content.ReadAsMultipartAsync().Result.Contents;
             var statePart = parts.Single(p => p.Headers.ContentDisposition?.Name?.Trim('"') == "FileState");

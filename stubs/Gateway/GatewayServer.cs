@@ -115,6 +115,9 @@ namespace DRALAVO.Mims.Gateway.StandIn
             var response = context.Response;
             try
             {
+                // The body is read whatever the answer, so the connection is left ready for the next request.
+                var received = new MemoryStream();
+                context.Request.InputStream.CopyTo(received);
                 var path = context.Request.Url.AbsolutePath.Substring(new Uri(Url).AbsolutePath.Length).Trim('/');
                 var segments = path.Split('/').Select(Uri.UnescapeDataString).ToArray();
                 var route = routes.FirstOrDefault(r => r.Fits(context.Request.HttpMethod, segments));
@@ -127,6 +130,7 @@ namespace DRALAVO.Mims.Gateway.StandIn
                 var call = new Call
                 {
                     Request = context.Request,
+                    Body = received.ToArray(),
                     Args = route.Segments.Select((s, i) => s.StartsWith("{") ? segments[i] : null).Where(a => a != null).ToArray(),
                     User = ValidateToken(context.Request.Headers["AccessToken"])
                 };
@@ -219,6 +223,7 @@ namespace DRALAVO.Mims.Gateway.StandIn
         public class Call
         {
             public HttpListenerRequest Request;
+            public byte[] Body;
             public string[] Args;
             public string User;
 
@@ -226,7 +231,7 @@ namespace DRALAVO.Mims.Gateway.StandIn
 
             public JToken Json()
             {
-                using (var reader = new StreamReader(Request.InputStream, Encoding.UTF8))
+                using (var reader = new StreamReader(new MemoryStream(Body), Encoding.UTF8))
                 {
                     return JToken.Parse(reader.ReadToEnd());
                 }

@@ -37,9 +37,19 @@ namespace DRALAVO.Mims.Gateway.StandIn
             return (JArray)(data[name] ?? (data[name] = new JArray()));
         }
 
+        /// <summary>
+        /// The row's key: ID in any case, or the key that the model names otherwise for the
+        /// client configuration and the configuration classes.
+        /// </summary>
+        private static JProperty Key(JObject row)
+        {
+            return new[] { "ID", "ClientConfigurationID", "ClassID" }
+                .Select(key => row.Properties().FirstOrDefault(p => p.Name.Equals(key, StringComparison.OrdinalIgnoreCase))).FirstOrDefault(p => p != null);
+        }
+
         public static Guid Id(JToken row)
         {
-            var id = ((JObject)row).Properties().FirstOrDefault(p => p.Name.Equals("ID", StringComparison.OrdinalIgnoreCase));
+            var id = Key((JObject)row);
             return id == null ? Guid.Empty : id.Value.ToObject<Guid>();
         }
 
@@ -67,7 +77,7 @@ namespace DRALAVO.Mims.Gateway.StandIn
             if (id == Guid.Empty)
             {
                 id = Guid.NewGuid();
-                row[row.Property("Id") != null ? "Id" : "ID"] = id;
+                row[Key(row)?.Name ?? "ID"] = id;
             }
 
             Find(table, id)?.Remove();
