@@ -80,17 +80,17 @@ namespace DRALAVO.Tests
         {
             var host = new Host { GatewayClient = gateway.Client(), ShowAddIns = false };
             var configuration = host.GatewayClient.Configuration;
+            await configuration.SaveServerConfigurationAsync(new MimsServerConfiguration { ID = Guid.NewGuid(), Capabilities = new MimsServerCapabilities { MimsVersion = "10.3" } });
+            var model = new ServersViewModel(host);
+            var federated = new MimsArcGISServer { ID = Guid.NewGuid(), ArcGISServerName = "gis1", ArcGISServerURI = "https://gis1/arcgis", AuthenticationMode = ServerAuthenticationMode.Federated };
+            Assert.Single(await model.Endpoints(federated));
             await configuration.SaveConfigurationXmlAsync(new MimsConfigurationXml { ID = Guid.NewGuid(), Description = "NamedUserCredentials", Xml = new NamedUserCredentials { PortalURI = "https://portal/", PortalUserName = "ann", PortalPassword = "p1" }.SerializeToXml() });
             await configuration.SaveConfigurationXmlAsync(new MimsConfigurationXml { ID = Guid.NewGuid(), Description = "ServerNamedUserCredentials", Xml = new ServerNamedUserCredentials { PortalUserName = "svc", PortalPassword = "p2", UserAuthenticationMode = UserAuthenticationMode.ServiceWide }.SerializeToXml() });
-            await configuration.SaveServerConfigurationAsync(new MimsServerConfiguration { ID = Guid.NewGuid(), Capabilities = new MimsServerCapabilities { MimsVersion = "10.3" } });
 
-            var model = new ServersViewModel(host);
             Assert.Equal("p1", (await model.NamedUser()).PortalPassword);
             Assert.Equal("svc", (await model.ServerNamedUser()).PortalUserName);
             Assert.Equal("10.3", (await model.Capabilities()).MimsVersion);
-            var hosts = await model.Endpoints(
-                new MimsArcGISServer { ID = Guid.NewGuid(), ArcGISServerName = "gis1", ArcGISServerURI = "https://gis1/arcgis", AuthenticationMode = ServerAuthenticationMode.Federated },
-                new MimsArcGISServer { ID = Guid.NewGuid(), ArcGISServerName = "gis2", ArcGISServerURI = "https://gis2/arcgis" });
+            var hosts = await model.Endpoints(federated, new MimsArcGISServer { ID = Guid.NewGuid(), ArcGISServerName = "gis2", ArcGISServerURI = "https://gis2/arcgis" });
             Assert.Equal(2, hosts.Count());
 
             model.Fail("boom");

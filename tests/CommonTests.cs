@@ -11,6 +11,10 @@ namespace DRALAVO.Tests
 {
     public class CommonTests
     {
+        private class Left { public class Named { } }
+
+        private class Right { public class Named { } }
+
         [Fact]
         public void LoggerWritesThroughFileAppenderWithTokenPath()
         {
@@ -19,15 +23,18 @@ namespace DRALAVO.Tests
                 Paths.SetLocalPath(ConfigurationWords.DataRoot, folder.Path);
                 var config = folder.File("log.config",
                     "<log4net><appender name=\"f\" type=\"DRALAVO.Common.Logging.FileAppender, DRALAVO.Common.Logging\">" +
-                    "<file value=\"$data/out.log\" /><layout type=\"log4net.Layout.PatternLayout\"><conversionPattern value=\"%message%newline\" /></layout></appender>" +
+                    "<file value=\"$data/out.log\" /><layout type=\"log4net.Layout.PatternLayout\"><conversionPattern value=\"%logger %message%newline\" /></layout></appender>" +
                     "<root><level value=\"DEBUG\" /><appender-ref ref=\"f\" /></root></log4net>");
                 var log = LogManager.GetLogger(typeof(CommonTests), config, false);
                 log.Info("hello from the test");
                 log.Enter();
+                LogManager.GetLogger(typeof(Left.Named)).Info("left");
+                LogManager.GetLogger(typeof(Right.Named)).Info("right");
                 log4net.LogManager.Shutdown();
                 var text = File.ReadAllText(folder.File("out.log"));
                 Assert.Contains("hello from the test", text);
                 Assert.Contains("Enter - LoggerWritesThroughFileAppenderWithTokenPath", text);
+                Assert.Contains("CommonTests+Right+Named right", text);
             }
         }
 
@@ -105,6 +112,11 @@ namespace DRALAVO.Tests
 
                 reloaded.AddFiles(manifest, "extra", new[] { folder.File("c.txt") });
                 Assert.Contains("extra\\c.txt", File.ReadAllText(manifest));
+                var directory = Environment.CurrentDirectory;
+                Environment.CurrentDirectory = folder.Path;
+                reloaded.AddFiles("ManifestV2.xml", "more", new[] { a });
+                Environment.CurrentDirectory = directory;
+                Assert.Contains("more\\a.txt", File.ReadAllText(manifest));
 
                 Assert.Throws<ManifestMissingException>(() => new ManifestManager { RootFolder = folder.File("none") }.Initialize());
             }

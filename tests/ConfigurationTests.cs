@@ -44,6 +44,12 @@ namespace DRALAVO.Tests
                 Assert.Equal("Maps.dll", configuration.AddIn.library);
                 Assert.IsType<CT_Configuration>(configuration.AddIn.Items.First());
                 Assert.Equal("parcels", configuration.AddIn.Items.OfType<CT_Snapshot>().Single().Items.Single());
+
+                var manager = new AddInManager(null, new IAddInPath[0], MimsAddInType.MimsConfiguration);
+                manager.LoadAddIns();
+                manager.FilterText = "maps";
+                manager.CleanupAddIns();
+                Assert.Empty(manager.FilteredAddInProducts);
             }
         }
 
@@ -62,7 +68,9 @@ namespace DRALAVO.Tests
             var runtimeBack = RootConfiguration.Deserialize<RuntimeConfiguration>(RootConfiguration.Serialize(runtime));
             Assert.Equal("Poles", runtimeBack.Layers.Single().Name);
             Assert.Equal(LayerType.ImageService, runtimeBack.Layers.Single().Type);
-            Assert.NotNull(RootConfiguration.Deserialize<SearchConfiguration>(RootConfiguration.Serialize(new SearchConfiguration())));
+            var search = new SearchConfiguration { Symbols = new SearchConfigurationSymbols { LineSymbol = "<line/>", FillSymbol = "", MarkerSymbol = "<marker/>" } };
+            var searchBack = RootConfiguration.Deserialize<SearchConfiguration>(RootConfiguration.Serialize(search));
+            Assert.Equal(new[] { "<line/>", "", "<marker/>" }, new[] { searchBack.Symbols.LineSymbol, searchBack.Symbols.FillSymbol, searchBack.Symbols.MarkerSymbol });
             var tracing = new TracingGraphicsConfiguration();
             Assert.Contains("esriSMS", tracing.SourcePoint);
             Assert.Equal(tracing.SolutionLine, RootConfiguration.Deserialize<TracingGraphicsConfiguration>(RootConfiguration.Serialize(tracing)).SolutionLine);
@@ -108,6 +116,10 @@ namespace DRALAVO.Tests
 
                 var archivePath = Path.Combine(RuntimeConfigurationFolder, "ArcGISRuntimeLicense.xml");
                 new FileModelPersistence().SerializeEncrypted(new ArcGISRuntimeLicenseArchive { PortalURI = "https://old/", PortalUserName = "old", PortalPassword = "old-secret" }, archivePath);
+                var blocked = Directory.CreateDirectory(Path.Combine(RuntimeConfigurationFolder, "ServerNamedUserCredentials.xml"));
+                Assert.Null(ServerNamedUserCredentials.Deserialize());
+                Assert.True(File.Exists(archivePath));
+                blocked.Delete();
                 Assert.Equal("old", ArcGISRuntimeLicenseArchive.Deserialize().PortalUserName);
                 var migrated = NamedUserCredentials.Deserialize();
                 Assert.Equal("old-secret", migrated.PortalPassword);

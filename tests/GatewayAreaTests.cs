@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using DRALAVO.Mims.Common;
@@ -149,7 +150,11 @@ namespace DRALAVO.Tests
 
             var before = DateTime.UtcNow.AddMinutes(-1);
             await client.Geodata.RegenerateIncremental(incremental);
-            var packet = (await client.Geodata.GetChangePackets(incremental.ID, before)).Single();
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            var changes = client.Geodata.GetChangePackets(incremental.ID, before);
+            CultureInfo.CurrentCulture = culture;
+            var packet = (await changes).Single();
             Assert.Empty(await client.Geodata.GetChangePackets(incremental.ID, DateTime.UtcNow.AddMinutes(1)));
             Assert.True((await client.Geodata.AcknowledgeChangePackets("field-01", new[] { packet.ID })).Bool);
             Assert.NotEqual(Guid.Empty, (await client.Geodata.UpdateSyncStatus(new MimsIncrementalClientSyncStatus { ID = Guid.NewGuid(), DeviceID = Guid.NewGuid(), ArcGISIncrementalID = incremental.ID })).Guid);

@@ -3,10 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
+using System.Threading;
 using System.Threading.Tasks;
 using DRALAVO.Common.Manifest.Core;
 using DRALAVO.Mims.Client.RestAPI;
+using DRALAVO.Mims.Common;
 using DRALAVO.Mims.Common.Configuration;
 using DRALAVO.Mims.Common.Model;
 using Xunit;
@@ -26,7 +30,18 @@ namespace DRALAVO.Tests
         {
             public readonly List<MimsUploadProgress> Reports = new List<MimsUploadProgress>();
 
-            public void Report(MimsUploadProgress value) => Reports.Add(value);
+            /// <summary>The first report waits this long, so a short-lived token runs out during the upload.</summary>
+            public TimeSpan FirstDelay;
+
+            public void Report(MimsUploadProgress value)
+            {
+                if (Reports.Count == 0)
+                {
+                    Thread.Sleep(FirstDelay);
+                }
+
+                Reports.Add(value);
+            }
         }
 
         [Fact]
@@ -53,6 +68,31 @@ namespace DRALAVO.Tests
             var refused = gateway.Client(GatewayFixture.UnsignedToken(DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow.AddHours(1)));
             await Assert.ThrowsAsync<UnauthorizedException>(() => refused.Files.GetSyncSetsAsync());
             await Assert.ThrowsAsync<HttpRequestException>(() => client.Files.GetSyncSetFileAsync(Guid.NewGuid(), Guid.NewGuid(), Path.GetTempFileName()));
+
+            var port = new TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            var url = $"http://127.0.0.1:{((IPEndPoint)port.LocalEndpoint).Port}/mims/rest/";
+            port.Stop();
+            using (var listener = new HttpListener { AuthenticationSchemes = AuthenticationSchemes.Basic })
+            {
+                listener.Prefixes.Add(url);
+                listener.Start();
+                HttpListenerBasicIdentity identity = null;
+                var answer = Task.Run(async () =>
+                {
+                    var context = await listener.GetContextAsync();
+                    identity = (HttpListenerBasicIdentity)context.User.Identity;
+                    context.Response.Headers["AccessToken"] = stored;
+                    context.Response.Close();
+                });
+                var connection = gateway.Connection();
+                connection.Url = url;
+                connection.MimsAuthenticationType = MimsAuthenticationType.NTLM;
+                connection.Password = "secret";
+                await new MimsGatewayClient(connection).InitializeAsync();
+                Assert.Equal("admin", identity?.Name);
+                Assert.Equal("secret", identity.Password);
+            }
         }
 
         [Fact]
@@ -80,6 +120,13 @@ namespace DRALAVO.Tests
                 var listed = (await client.Files.GetSyncSetFilesAsync(maps.ID)).Single();
                 Assert.Equal(state.Checksum, listed.Checksum);
                 var copy = folder.File("download/city.mmpk");
+                await client.Files.GetSyncSetFileAsync(maps.ID, listed.ID, copy);
+                Assert.Equal(state.Checksum, FileChecksum.GetChecksum(copy));
+
+                var shortLived = gateway.Server.IssueToken("admin", TimeSpan.FromSeconds(1));
+                var expiring = gateway.Client(shortLived);
+                await expiring.Files.UploadFileAsync(state, local, Environment.MachineName, new ListProgress { FirstDelay = TimeSpan.FromSeconds(2) });
+                Assert.NotEqual(shortLived, expiring.Connection.JwtToken);
                 await client.Files.GetSyncSetFileAsync(maps.ID, listed.ID, copy);
                 Assert.Equal(state.Checksum, FileChecksum.GetChecksum(copy));
 

@@ -89,7 +89,13 @@ namespace DRALAVO.Tests
                     Assert.NotEqual(Guid.Empty, assignment.Id);
                     Assert.Equal(userId, assignment.UserId);
                     Assert.Equal(2, model.MimsLogs.Select(l => l.Id).Distinct().Count());
+                    model.Database.ExecuteSqlCommand("INSERT INTO MIMSREPORTSYSTEMVIEW VALUES (1, 'Repair', 'ann', 2), (1, 'Repair', 'bob', 3), (1, 'Survey', 'ann', 1)");
+                    Assert.Equal(new int?[] { 1, 2, 3 }, model.MimsReportSystemViews.ToList().Select(r => r.Count).OrderBy(c => c));
                 }
+
+                var job = new MimsJob();
+                job.Actions.Add(new MimsJobAction { ActionDate = DateTime.Now });
+                Assert.Null(job.GetLastPayload());
             }
         }
     }

@@ -246,13 +246,16 @@ namespace DRALAVO.Common.Configuration
                         RegistryKey regVal;
                         // The Wow6432Node key is used when it exists, and that key is taken to
                         // mean a 64-bit OS.
-                        if (Registry.LocalMachine.OpenSubKey(WOW6432NODEKEY, false) == null)
-                        {//this is a 32 bit os
-                              regVal = Registry.LocalMachine.CreateSubKey(regKey);
-                        }
-                        else
-                        {//64 bit os
-                              regVal = Registry.LocalMachine.CreateSubKey(regKey6432);
+                        using (RegistryKey wow6432Node = Registry.LocalMachine.OpenSubKey(WOW6432NODEKEY, false))
+                        {
+                              if (wow6432Node == null)
+                              {//this is a 32 bit os
+                                    regVal = Registry.LocalMachine.CreateSubKey(regKey);
+                              }
+                              else
+                              {//64 bit os
+                                    regVal = Registry.LocalMachine.CreateSubKey(regKey6432);
+                              }
                         }
                         // Only one trailing separator is trimmed. "C:\GISData\" is saved as
                         // "C:\GISData", which matches the form GetRegistryValue returns.
@@ -260,7 +263,10 @@ namespace DRALAVO.Common.Configuration
                         {
                               keyData = keyData.Substring(0, keyData.Length - 1);
                         }
-                        regVal.SetValue(keyName, keyData);
+                        using (regVal)
+                        {
+                              regVal.SetValue(keyName, keyData);
+                        }
                   }
                   catch
                   {
@@ -369,13 +375,16 @@ namespace DRALAVO.Common.Configuration
                   try
                   {
                         // True if a 64bit OS.  Check Native 64 bit key, just to be safe
-                        if (Microsoft.Win32.Registry.LocalMachine.OpenSubKey(WOW6432NODEKEY, false) == null)
+                        using (RegistryKey wow6432Node = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(WOW6432NODEKEY, false))
                         {
-                              return false;
-                        }
-                        else
-                        {
-                              return true;
+                              if (wow6432Node == null)
+                              {
+                                    return false;
+                              }
+                              else
+                              {
+                                    return true;
+                              }
                         }
                   }
                   catch
@@ -425,6 +434,7 @@ namespace DRALAVO.Common.Configuration
                         {
                               // Get key value
                               object regObject = regVal.GetValue(keyValue);
+                              regVal.Close();
                               if (!(regObject is null))
                               {
                                     string value;

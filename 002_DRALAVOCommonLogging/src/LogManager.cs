@@ -73,18 +73,18 @@ namespace DRALAVO.Common.Logging
             // which would throw.
             lock (syncLock)
             {
-                // Keyed by the short type name, so types with equal names in different namespaces
-                // share the first logger created.
-                if (loggers.ContainsKey(type.Name))
+                // Keyed by the full type name, so types with equal names in different namespaces
+                // each get their own logger.
+                if (loggers.ContainsKey(type.FullName))
                 {
-                    return loggers[type.Name];
+                    return loggers[type.FullName];
                 }
 
                 // The first logger built may search for and load configuration files, so this runs
                 // while the lock is held.
                 var logger = new Logger(type);
 
-                loggers.Add(type.Name, logger);
+                loggers.Add(type.FullName, logger);
 
                 return logger;
             }

@@ -35,10 +35,10 @@ namespace DRALAVO.Common.Logging
             }
 
             // First, we try a config file that is related to the project
-            if (!InitializeFromFile("DRALAVO.Common.Logging.config"))
+            if (!InitializeFromFile("DRALAVO.Common.Logging.config", type.Assembly))
             {
                 // If we did not find a config file, we try the .xml variant
-                InitializeFromFile("DRALAVO.Common.Logging.xml");
+                InitializeFromFile("DRALAVO.Common.Logging.xml", type.Assembly);
             }
 
             // Reload the correct logger
@@ -238,8 +238,9 @@ namespace DRALAVO.Common.Logging
         /// {Calling Assembly Directory}
         /// </summary>
         /// <param name="filename">Filename of the configuration.</param>
+        /// <param name="callingAssembly">The assembly of the type the logger is for.</param>
         /// <returns><c>true</c> if the log file could be located and loaded; otherwise <c>false</c>.</returns>
-        private static bool InitializeFromFile(string filename)
+        private static bool InitializeFromFile(string filename, Assembly callingAssembly)
         {
             // First location, explicit ProgramData folder
             string filepath = GetGlobalLoggingConfigurationFilename(filename);
@@ -268,7 +269,7 @@ namespace DRALAVO.Common.Logging
             if (!File.Exists(filepath))
             {
                 // Fifth location, same folder as the calling assembly
-                filepath = Path.Combine(Path.GetDirectoryName(Assembly.GetCallingAssembly().Location), filename);
+                filepath = Path.Combine(Path.GetDirectoryName(callingAssembly.Location), filename);
             }
 
             var fileInfo = new FileInfo(filepath);

@@ -267,13 +267,16 @@ namespace DRALAVO.Common.Logging
                 RegistryKey subKey;
                 // The presence of Wow6432Node is taken as a 64-bit system, and the value is
                 // written under that node.
-                if (Registry.LocalMachine.OpenSubKey(WOW6432NODEKEY, false) == null)
+                using (RegistryKey wow6432Node = Registry.LocalMachine.OpenSubKey(WOW6432NODEKEY, false))
                 {
-                    subKey = Registry.LocalMachine.CreateSubKey(regKey);
-                }
-                else
-                {
-                    subKey = Registry.LocalMachine.CreateSubKey(regKey6432);
+                    if (wow6432Node == null)
+                    {
+                        subKey = Registry.LocalMachine.CreateSubKey(regKey);
+                    }
+                    else
+                    {
+                        subKey = Registry.LocalMachine.CreateSubKey(regKey6432);
+                    }
                 }
 
                 // some installation were screwed up, writing data with trailing "\" or "/".  This cleans that up
@@ -282,7 +285,10 @@ namespace DRALAVO.Common.Logging
                     keyData = keyData.Substring(0, keyData.Length - 1);
                 }
                 
-                subKey?.SetValue(keyName, keyData);
+                using (subKey)
+                {
+                    subKey?.SetValue(keyName, keyData);
+                }
             }
             catch
             {
@@ -380,7 +386,10 @@ namespace DRALAVO.Common.Logging
         {
             try
             {
-                return Registry.LocalMachine.OpenSubKey(WOW6432NODEKEY, false) != null;
+                using (RegistryKey wow6432Node = Registry.LocalMachine.OpenSubKey(WOW6432NODEKEY, false))
+                {
+                    return wow6432Node != null;
+                }
             }
             catch { return false; }
         }
@@ -407,6 +416,7 @@ namespace DRALAVO.Common.Logging
                 if (pfmKey != null)
                 {
                     object objVal = pfmKey.GetValue(keyValue);
+                    pfmKey.Close();
 
                     if (objVal == null)
                         return null;

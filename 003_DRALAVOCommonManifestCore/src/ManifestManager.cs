@@ -270,7 +270,7 @@ namespace DRALAVO.Common.Manifest.Core
                 // Write the data out
                 var xml = Serialize(data);
                 // Creates the target folder first so saving into a new folder does not fail.
-                Directory.CreateDirectory(Path.GetDirectoryName(filename));
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(filename)));
                 File.WriteAllText(filename, xml);
             }
             finally

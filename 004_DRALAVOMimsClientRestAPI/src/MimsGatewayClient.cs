@@ -322,6 +322,7 @@ namespace DRALAVO.Mims.Client.RestAPI
                 {
                     // An explicit credential takes the place of the current-user default
                     // credentials.
+                    clientHandler.UseDefaultCredentials = false;
                     clientHandler.Credentials = new System.Net.NetworkCredential(UserName, password);
                 }
 

@@ -897,7 +897,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             }
             finally
             {
-                Log.Exit(nameof(GetSyncSetsAsync));
+                Log.Exit(nameof(GetSnapshotPluginsAsync));
             }
         }
 

@@ -115,9 +115,12 @@ namespace DRALAVO.Mims.Client.RestAPI
                     throw new ObjectDisposedException($@"{GetType().Name} has already been disposed");
                 }
 				
-				// The lookup can return null when the client has no API yet. In that case
-				// mimsTask.ID throws on the next line.
+				// The lookup can return null when the client has no API yet or the task is unknown.
 				MimsControlledTask mimsTask = await RequestTaskIDByName(taskName);
+				if (mimsTask == null)
+				{
+					throw new ArgumentException($"Controlled task '{taskName}' was not found", nameof(taskName));
+				}
 
 				// Cancellation is checked only between network calls. A call already in flight
 				// still runs to completion.

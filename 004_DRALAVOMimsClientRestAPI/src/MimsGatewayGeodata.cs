@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading.Tasks;
 using DRALAVO.Mims.Common;
 using DRALAVO.Mims.Common.Model;
@@ -129,9 +130,9 @@ namespace DRALAVO.Mims.Client.RestAPI
                 // The date's Kind is not considered, so a local and a UTC value give different
                 // numbers for the same instant.
                 double modifiedDateAsJulian = ToJulianDate(lastSyncDate);
-                // The double is formatted with the current culture, so a comma decimal separator
-                // can appear in the path.
-                var url = string.Format("api/geodata/ags/incremental/{0}/changepackets/{1}", id, modifiedDateAsJulian);
+                // The double is formatted with the invariant culture, so the decimal separator is
+                // always a point.
+                var url = string.Format(CultureInfo.InvariantCulture, "api/geodata/ags/incremental/{0}/changepackets/{1}", id, modifiedDateAsJulian);
                 return Get<IEnumerable<MimsIncrementalChangePacket>>(url, true);
             }
             finally

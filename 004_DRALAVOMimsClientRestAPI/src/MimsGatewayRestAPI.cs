@@ -358,26 +358,37 @@ namespace DRALAVO.Mims.Client.RestAPI
                 
                 uploadProgress = progress;
                 // The handler is shared by every request on this client, so uploadProgress must be
-                // set before subscribing. The unsubscribe below runs only if the PUT does not
-                // throw.
+                // set before subscribing. The unsubscribe below runs even if the PUT throws.
                 progressHandler.HttpSendProgress += UploadProcess;
 
-
-                await ConfirmJwt();
-      
-                var response = await client.PutAsync(fragmentURL, content).ConfigureAwait(false);
-
-                if ((response.StatusCode == System.Net.HttpStatusCode.Forbidden) || (response.StatusCode == System.Net.HttpStatusCode.Unauthorized))
+                HttpResponseMessage response;
+                try
                 {
-                    await RefreshJwt();
-      
-                    // The retry sends the same MultipartFormDataContent instance again.
-                    response = await client.PutAsync(fragmentURL, content).ConfigureAwait(false);
-                }
+                    await ConfirmJwt();
 
-                //Remove the progress bar processing
-                progressHandler.HttpSendProgress -= UploadProcess;
-                uploadProgress = null;
+                    response = await client.PutAsync(fragmentURL, content).ConfigureAwait(false);
+
+                    if ((response.StatusCode == System.Net.HttpStatusCode.Forbidden) || (response.StatusCode == System.Net.HttpStatusCode.Unauthorized))
+                    {
+                        await RefreshJwt();
+
+                        // The first send disposed its content, so the retry sends the same parts anew.
+                        using (MultipartFormDataContent retry = new MultipartFormDataContent())
+                        {
+                            var retryFile = new StreamContent(new FileStream(fileName, FileMode.Open, FileAccess.Read));
+                            retryFile.Headers.ContentDisposition = FileStream.Headers.ContentDisposition;
+                            retry.Add(retryFile);
+                            retry.Add(new StringContent(JsonConvert.SerializeObject(requestData)), "FileState");
+                            response = await client.PutAsync(fragmentURL, retry).ConfigureAwait(false);
+                        }
+                    }
+                }
+                finally
+                {
+                    //Remove the progress bar processing
+                    progressHandler.HttpSendProgress -= UploadProcess;
+                    uploadProgress = null;
+                }
 
                 ProcessResponse(response);
 

@@ -29,7 +29,7 @@ namespace DRALAVO.Mims.Client.RestAPI
         }
 
         /// <summary>
-        /// The name is inserted into the path unescaped, and a list is returned because several
+        /// The name is escaped into one path segment, and a list is returned because several
         /// users may match.
         /// </summary>
         public Task<IEnumerable<MimsUser>> GetUsersByNameAsync(string name)
@@ -37,7 +37,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter("GetUserByNameAsync");
-                var url = string.Format("api/users/{0}", name);
+                var url = string.Format("api/users/{0}", Uri.EscapeDataString(name));
                 return Get<IEnumerable<MimsUser>>(url, true);
             }
             finally

@@ -67,8 +67,9 @@ namespace DRALAVO.Mims.Common.Configuration
                 if (Set(() => AddInProducts, ref addInProducts, value))
                 {
                     // When FilterText is already empty, Set returns false and no refresh runs
-                    // here.
+                    // there, so the list is refreshed here.
                     this.FilterText = string.Empty;
+                    this.RefreshFilteredProducts();
 
                     // The property is set to null during cleanup; skipping the subscription avoids
                     // a null reference.
@@ -203,8 +204,7 @@ namespace DRALAVO.Mims.Common.Configuration
                     prod.Cleanup();
                 }
 
-                // Setting null here means RefreshFilteredProducts would fail until LoadAddIns runs
-                // again.
+                // Setting null here empties the filtered list until LoadAddIns runs again.
                 this.AddInProducts = null;
             }
             finally
@@ -252,10 +252,14 @@ namespace DRALAVO.Mims.Common.Configuration
             try
             {
                 log.Enter("RefreshFilteredProducts");
-                if (string.IsNullOrEmpty(this.FilterText))
+                if (this.AddInProducts == null)
+                {
+                    this.FilteredAddInProducts = new ObservableCollection<IAddInProduct>();
+                }
+                else if (string.IsNullOrEmpty(this.FilterText))
                 {
                     // OrderBy is a stable sort, so products with equal Sequence stay in load
-                    // order. This throws if AddInProducts is null.
+                    // order.
                     this.FilteredAddInProducts = new ObservableCollection<IAddInProduct>(this.AddInProducts.OrderBy(s => s.Sequence));
                 }
                 else
@@ -368,15 +372,15 @@ namespace DRALAVO.Mims.Common.Configuration
 
                         if (!File.Exists(assemblyFileName))
                         {
-                            // A missing or unloadable assembly stops the rest of this file's
-                            // entries, while a missing class only skips its own entry.
-                            return;
+                            // A missing or unloadable assembly, like a missing class, only skips
+                            // its own entry.
+                            continue;
                         }
 
                         var assembly = this.SafeLoadAssembly(assemblyFileName);
                         if (assembly == null)
                         {
-                            return;
+                            continue;
                         }
 
                         var classType = assembly.GetType(mimsAddInClass.ClassName);

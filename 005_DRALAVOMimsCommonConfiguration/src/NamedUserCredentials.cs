@@ -193,7 +193,7 @@ namespace DRALAVO.Mims.Common.Configuration
                             PortalUserName = archive.PortalUserName,
                             PortalPassword = archive.PortalPassword
                         };
-                        // Serialize deletes the licence file before writing the new file. That is
+                        // Serialize deletes the licence file once the new file is written. That is
                         // why the copy above happens only while the older file is still there.
                         config.Serialize();
                     }
@@ -256,8 +256,8 @@ namespace DRALAVO.Mims.Common.Configuration
         }
 
         /// <summary>
-        /// The licence file is deleted outside SafeSerialize, so a failing File.Delete throws to
-        /// the caller and the new file is not written.
+        /// The licence file is deleted only after the new file is written, outside SafeSerialize,
+        /// so a failing File.Delete throws to the caller.
         /// </summary>
         private void Serialize(string fileName)
         {
@@ -265,30 +265,31 @@ namespace DRALAVO.Mims.Common.Configuration
             var licensePath = GetUserCredentialsPath(ArcGISRuntimeLicenseFilename);
 
             // If the ArcGisRuntimeLicense.xml file exists, remove it so that both configuration files are not present.
-            if (File.Exists(licensePath))
+            if (SafeSerialize(serializePath) && File.Exists(licensePath))
             {
                 File.Delete(licensePath);
             }
-
-            SafeSerialize(serializePath);
         }
 
         /// <summary>
         /// Serializes the specified data to the specified file path without throwing any exceptions.
         /// </summary>
         /// <param name="path">The file path to serialize the specified data to.</param>
-        private void SafeSerialize(string path)
+        /// <returns>True if the file was written.</returns>
+        private bool SafeSerialize(string path)
         {
-            // Write failures are swallowed silently, so callers cannot tell whether the file was
+            // Write failures are swallowed silently; the result tells whether the file was
             // saved.
             try
             {
                 var serializer = new FileModelPersistence();
                 serializer.SerializeEncrypted(this, path);
+                return true;
             }
             catch
             {
                 // ignore all exceptions on serializing but don't log
+                return false;
             }
         }
     }

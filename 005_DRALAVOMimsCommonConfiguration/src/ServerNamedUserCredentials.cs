@@ -315,8 +315,8 @@ namespace DRALAVO.Mims.Common.Configuration
         }
 
         /// <summary>
-        /// The licence file is deleted first, outside SafeSerialize, so a failing File.Delete
-        /// throws and the new file is not written.
+        /// The licence file is deleted only after the new file is written, outside SafeSerialize,
+        /// so a failing File.Delete throws.
         /// </summary>
         private void Serialize(string fileName)
         {
@@ -324,30 +324,31 @@ namespace DRALAVO.Mims.Common.Configuration
             var licensePath = GetUserCredentialsPath(ArcGISRuntimeLicenseFilename);
 
             // If the ArcGisRuntimeLicense.xml file exists, remove it so that both configuration files are not present.
-            if (File.Exists(licensePath))
+            if (SafeSerialize(serializePath) && File.Exists(licensePath))
             {
                 File.Delete(licensePath);
             }
-
-            SafeSerialize(serializePath);
         }
 
         /// <summary>
         /// Serializes the specified data to the specified file path without throwing any exceptions.
         /// </summary>
         /// <param name="path">The file path to serialize the specified data to.</param>
-        private void SafeSerialize(string path)
+        /// <returns>True if the file was written.</returns>
+        private bool SafeSerialize(string path)
         {
-            // Write failures are swallowed without logging, so callers cannot tell whether the
-            // save succeeded.
+            // Write failures are swallowed without logging; the result tells whether the save
+            // succeeded.
             try
             {
                 var serializer = new FileModelPersistence();
                 serializer.SerializeEncrypted(this, path);
+                return true;
             }
             catch
             {
                 // ignore all exceptions on serializing but don't log
+                return false;
             }
         }
     }

@@ -32,7 +32,7 @@ namespace DRALAVO.Mims.Common.Model
 
 
         /// <summary>
-        /// Foreign key to MimsArcGISServer, matched by EF naming conventions.
+        /// Foreign key to MimsArcGISServer, mapped in OnModelCreating.
         /// </summary>
         public Guid ArcGISServerID { get; set; }
 

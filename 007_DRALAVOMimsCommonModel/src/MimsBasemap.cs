@@ -44,7 +44,7 @@ namespace DRALAVO.Mims.Common.Model
         public virtual ICollection<MimsConfigurationGroupBasemap> GroupBasemaps { get; set; }
 
         /// <summary>
-        /// Equality is by ID only; GetHashCode is not overridden.
+        /// Equality is by ID only, and so is the hash code.
         /// </summary>
         public bool Equals(MimsBasemap other)
         {
@@ -54,6 +54,11 @@ namespace DRALAVO.Mims.Common.Model
             }
 
             return ID == other.ID;
+        }
+
+        public override int GetHashCode()
+        {
+            return ID.GetHashCode();
         }
     }
 }

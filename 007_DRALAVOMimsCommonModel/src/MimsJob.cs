@@ -56,7 +56,7 @@ namespace DRALAVO.Mims.Common.Model
         return null;
       }
 
-      return action.Payload.JobData;
+      return action.Payload?.JobData;
     }
   }
 }

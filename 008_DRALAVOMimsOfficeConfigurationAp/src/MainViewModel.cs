@@ -1387,8 +1387,12 @@ namespace DRALAVO.Mims.Office.Configuration.Application.ViewModel
 
 				ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
-				// Use Windows authentication - pass through identity
-				httpClientHandler.UseDefaultCredentials = true;  
+				// Use Windows authentication - pass through identity; otherwise send the user's name and password
+				httpClientHandler.UseDefaultCredentials = useWindowsAuth;
+				if (!useWindowsAuth)
+				{
+					httpClientHandler.Credentials = new NetworkCredential(userName, password);
+				}
 			
 				using (var client = new HttpClient(httpClientHandler))
                 {

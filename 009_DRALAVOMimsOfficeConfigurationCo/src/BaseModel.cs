@@ -132,8 +132,8 @@ namespace DRALAVO.Mims.Office.Configuration.Core
 
 			        // Portal-named-user servers take the portal account's user name and mode. In
 			        // ServiceWide mode the server's own password is kept; otherwise the portal
-			        // password replaces it.
-			        if (server.AuthenticationMode == ServerAuthenticationMode.Federated)
+			        // password replaces it. With no stored portal account the server's own are kept.
+			        if (server.AuthenticationMode == ServerAuthenticationMode.Federated && serverCredentials != null)
 			        {
 			            if (serverCredentials.UserAuthenticationMode == UserAuthenticationMode.ServiceWide)
 			            {

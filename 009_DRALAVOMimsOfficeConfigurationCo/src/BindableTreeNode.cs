@@ -39,6 +39,7 @@ namespace DRALAVO.Mims.Office.Configuration.Core
             if (AssociatedObject != null)
             {
                 AssociatedObject.SelectedItemChanged -= this.OnTreeViewSelectedItemChanged;
+                AssociatedObject.ItemContainerGenerator.StatusChanged -= ItemContainerGeneratorStatusChanged;
             }
         }
 

@@ -288,7 +288,7 @@ namespace DRALAVO.Mims.Gateway.StandIn
             });
             On("GET", ags + "/incremental/{id}/changepackets/{julian}", call =>
             {
-                var since = DateTime.FromOADate(double.Parse(call.Args[1].Replace(',', '.'), CultureInfo.InvariantCulture) - 2415018.5);
+                var since = DateTime.FromOADate(double.Parse(call.Args[1], CultureInfo.InvariantCulture) - 2415018.5);
                 return Store.Where("ChangePackets", "ArcGISIncrementalID", call.Args[0]).Where(p => p["CreationDate"].ToObject<DateTime>() > since);
             });
             On("PUT", ags + "/incremental/acknowledge/{device}", call =>

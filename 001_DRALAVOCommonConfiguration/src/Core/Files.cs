@@ -81,7 +81,7 @@ namespace DRALAVO.Common.Configuration.Core
                         Log.Log(string.Format("Source file {0} exists = {1}", source, sourcefileExists.ToString()));
                         Log.Log(string.Format("Target file {0} exists = {1}", target, targetfileExists.ToString()));
 
-                        string targetDirectory = Path.GetDirectoryName(target);
+                        string targetDirectory = Path.GetDirectoryName(Path.GetFullPath(target));
 
                         // Ensure Directory Exists.
                         if (!Directory.Exists(targetDirectory))
@@ -91,8 +91,9 @@ namespace DRALAVO.Common.Configuration.Core
                         }
 
                         // The target must be gone before copying, because File.Copy without
-                        // overwrite throws when the target exists.
-                        if (File.Exists(target) && !SafeDeleteFile(target))
+                        // overwrite throws when the target exists. A target renamed aside but not
+                        // yet deleted has freed its name, so the move goes on.
+                        if (File.Exists(target) && !SafeDeleteFile(target) && File.Exists(target))
                         {
                               // Needed if the target is locked
                               Log.LogFormat("Unable to delete '{0}' so it can be overwritten, will be attempted on next sync", target, LogLevel.Warn);

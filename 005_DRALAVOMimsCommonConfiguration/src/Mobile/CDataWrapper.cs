@@ -39,9 +39,12 @@ namespace DRALAVO.Mims.Common.Configuration.Mobile
 
         public void ReadXml(XmlReader reader)
         {
+            // Each case reads past the whole element, end tag included, so the serializer goes
+            // on with the next sibling.
             if (reader.IsEmptyElement)
             {
                 Value = string.Empty;
+                reader.Read();
                 return;
             }
             // Moves past the start tag so the next node is the content or the end tag.
@@ -51,9 +54,11 @@ namespace DRALAVO.Mims.Common.Configuration.Mobile
                 case XmlNodeType.Text:
                 case XmlNodeType.CDATA:
                     Value = reader.ReadContentAsString();
+                    reader.ReadEndElement();
                     return;
                 case XmlNodeType.EndElement:
                     Value = string.Empty;
+                    reader.ReadEndElement();
                     return;
             }
             // Any other node type, such as a child element or a comment, is rejected.
