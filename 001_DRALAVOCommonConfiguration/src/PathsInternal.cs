@@ -363,8 +363,7 @@ namespace DRALAVO.Common.Configuration
             private static bool Is64BitMode()
             {
                   // IntPtr is 8 bytes only in a 64-bit process.
-                  Int32 ptrSize = Marshal.SizeOf(typeof(IntPtr));
-                  return (ptrSize == 8) ? true : false;
+                  return Marshal.SizeOf(typeof(IntPtr)) == 8;
             }
             /// <summary>
             /// Determines whether O/S is 64bit
@@ -375,7 +374,7 @@ namespace DRALAVO.Common.Configuration
                   try
                   {
                         // True if a 64bit OS.  Check Native 64 bit key, just to be safe
-                        using (RegistryKey wow6432Node = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(WOW6432NODEKEY, false))
+                        using (RegistryKey wow6432Node = Registry.LocalMachine.OpenSubKey(WOW6432NODEKEY, false))
                         {
                               if (wow6432Node == null)
                               {
@@ -435,7 +434,7 @@ namespace DRALAVO.Common.Configuration
                               // Get key value
                               object regObject = regVal.GetValue(keyValue);
                               regVal.Close();
-                              if (!(regObject is null))
+                              if (regObject != null)
                               {
                                     string value;
 
