@@ -69,19 +69,16 @@ namespace DRALAVO.Common.Logging
                 return GetDataRoot(path);
             }
 
-            // "$serverdata" contains "$data", so it is already matched by the check above and this
-            // branch is never reached; the same holds for "$serverpfmims" below, which contains
-            // "$pfmims".
             if (path.Contains("$serverdata"))
             {
                 ParseRegistryKeyWords(ConfigurationWords.ServerDataRoot);
-                return path.Replace("$serverdata", PathsInternal.serverDataRoot);
+                return path.Replace("$serverdata", serverDataRoot);
             }
 
             if (path.Contains("$app"))
             {
                 ParseRegistryKeyWords(ConfigurationWords.ApplicationRoot);
-                return path.Replace("$app", PathsInternal.appPath);
+                return path.Replace("$app", appPath);
             }
 
 
@@ -150,12 +147,12 @@ namespace DRALAVO.Common.Logging
             {
                 case ConfigurationWords.DataRoot:
                     dataRoot = pathValue;
-                    PathsInternal.SetDataRoot(ConfigurationWords.DataRoot, pathValue);
+                    SetDataRoot(ConfigurationWords.DataRoot, pathValue);
                     break;
 
                 case ConfigurationWords.ServerDataRoot:
-                    PathsInternal.serverDataRoot = pathValue;
-                    PathsInternal.SetDataRoot(ConfigurationWords.ServerDataRoot, pathValue);
+                    serverDataRoot = pathValue;
+                    SetDataRoot(ConfigurationWords.ServerDataRoot, pathValue);
                     break;
                 case ConfigurationWords.ApplicationRoot:
                     appPath = pathValue;
@@ -176,19 +173,19 @@ namespace DRALAVO.Common.Logging
             {
                 case ConfigurationWords.DataRoot:
                     if (dataRoot == null)
-                        PathsInternal.ParseRegistryKeyWords(pathKey);
+                        ParseRegistryKeyWords(pathKey);
 
                     return dataRoot;
 
                 case ConfigurationWords.ServerDataRoot:
-                    if (PathsInternal.serverDataRoot == null)
-                        PathsInternal.ParseRegistryKeyWords(pathKey);
+                    if (serverDataRoot == null)
+                        ParseRegistryKeyWords(pathKey);
 
-                    return PathsInternal.serverDataRoot;
+                    return serverDataRoot;
 
                 case ConfigurationWords.ApplicationRoot:
                     if (appPath == null)
-                        PathsInternal.ParseRegistryKeyWords(pathKey);
+                        ParseRegistryKeyWords(pathKey);
 
                     return appPath;
 
@@ -239,14 +236,14 @@ namespace DRALAVO.Common.Logging
                     // first.
                     if (dataRoot != null)
                     {
-                        PathsInternal.SetDataRoot(DATAROOTKEY, DATAROOTKEY6432, "DataRoot", pathValue);
+                        SetDataRoot(DATAROOTKEY, DATAROOTKEY6432, "DataRoot", pathValue);
                     }
 
                     break;
                 case ConfigurationWords.ServerDataRoot:
-                    if (PathsInternal.serverDataRoot != null)
+                    if (serverDataRoot != null)
                     {
-                        PathsInternal.SetDataRoot(DATAROOTKEY, DATAROOTKEY6432, "ServerDataRoot", pathValue);
+                        SetDataRoot(DATAROOTKEY, DATAROOTKEY6432, "ServerDataRoot", pathValue);
                     }
 
                     break;
@@ -354,7 +351,7 @@ namespace DRALAVO.Common.Logging
             {
                 string programFiles = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
                 // Get the folder appropriately, depending on 64-bit OS and process mode (32 or 64 bit), we may encounter a folder of ProgramFiles (x86)
-                if (PathsInternal.Is64bitOS() && PathsInternal.Is64BitMode())
+                if (Is64bitOS() && Is64BitMode())
                 {
                     // For example "C:\\Program Files" with "MIMS" gives "C:\\Program Files
                     // (x86)\\MIMS".
