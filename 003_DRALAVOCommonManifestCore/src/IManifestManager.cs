@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace DRALAVO.Common.Manifest.Core
 {
     using System.Collections.Generic;

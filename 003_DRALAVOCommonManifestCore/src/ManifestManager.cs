@@ -16,14 +16,14 @@ namespace DRALAVO.Common.Manifest.Core
     /// </summary>
     public class ManifestManager : IManifestManager
     {
-        private const string OLDMANIFESTFILENAME = "Manifest.xml";
-
-        private const string MANIFESTFILENAME = "ManifestV2.xml";
-
         /// <summary>
         /// Both the current and the old manifest names are skipped during inventory so the manifest
         /// never lists itself.
         /// </summary>
+        private const string OLDMANIFESTFILENAME = "Manifest.xml";
+
+        private const string MANIFESTFILENAME = "ManifestV2.xml";
+
         private static readonly ILogger2 Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         public ManifestManager()
@@ -491,8 +491,7 @@ namespace DRALAVO.Common.Manifest.Core
                 // Removes the root prefix and leading backslashes, slashes or spaces, e.g.
                 // "C:\Data\sub\a.txt" with root "C:\Data" gives "sub\a.txt". Replace removes every
                 // occurrence and is case-sensitive.
-                var relativePath = fileName.Replace(this.RootFolder, null).TrimStart('\\', '/', ' ');
-                return relativePath;
+                return fileName.Replace(this.RootFolder, null).TrimStart('\\', '/', ' ');
             }
             finally
             {
