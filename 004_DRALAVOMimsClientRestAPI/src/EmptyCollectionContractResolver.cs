@@ -11,7 +11,7 @@ namespace DRALAVO.Mims.Client.RestAPI
     /// </summary>
     internal class EmptyCollectionContractResolver : DefaultContractResolver
     {
-        protected override Newtonsoft.Json.Serialization.JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+        protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
         {
             var property = base.CreateProperty(member, memberSerialization);
 
@@ -26,7 +26,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             return property;
         }
 
-        private bool IsEmptyCollection(Newtonsoft.Json.Serialization.JsonProperty property, object target)
+        private bool IsEmptyCollection(JsonProperty property, object target)
         {
             var value = property.ValueProvider.GetValue(target);
 

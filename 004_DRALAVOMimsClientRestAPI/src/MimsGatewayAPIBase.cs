@@ -30,7 +30,7 @@ namespace DRALAVO.Mims.Client.RestAPI
 		}
 
 		/// <summary>
-		/// Nothing in the classes shown sets this to true, so the disposed check in
+		/// Nothing sets this to true, so the disposed check in
 		/// ProcessRequestAsync never throws.
 		/// </summary>
 		public bool IsDisposed { get; private set; }

@@ -122,10 +122,10 @@ namespace DRALAVO.Mims.Client.RestAPI
                 if (!string.IsNullOrEmpty(Connection.JwtToken))
                 {
                     DateTime utc = DateTime.UtcNow;
-                    var Token = new JwtSecurityToken(Connection.JwtToken);
+                    var jwtToken = new JwtSecurityToken(Connection.JwtToken);
                     // A stored token that is valid at this moment is used as it is: the API is
                     // created with it and no new token is requested.
-                    if (Token != null && Token.ValidFrom <= utc && Token.ValidTo >= utc)
+                    if (jwtToken.ValidFrom <= utc && jwtToken.ValidTo >= utc)
                     {
                         Log.Debug("JWT token is valid");
                         API = new MimsGatewayRestAPI(Connection);
@@ -246,7 +246,7 @@ namespace DRALAVO.Mims.Client.RestAPI
                     ServerName = Environment.MachineName,
                     MimsAuthenticationType = MimsAuthenticationType.UsernameOnly,
                     TimeoutInMinutes = 5,
-                    Url = $@"{"https"}://{ Environment.MachineName}/mims/rest/",
+                    Url = $"https://{Environment.MachineName}/mims/rest/",
                     PortalAuthenticationMode = PortalAuthenticationMode.ENTERPRISE,
                 };
             }
@@ -261,8 +261,8 @@ namespace DRALAVO.Mims.Client.RestAPI
         /// Create a Jwt Http Request for UserName
         /// </summary>
         /// <param name="url"></param>
-        /// <param name="UserName"></param>
-        private async Task<string> JwtHttpRequest(string url, string UserName)
+        /// <param name="userName"></param>
+        private async Task<string> JwtHttpRequest(string url, string userName)
         {
             try
             {
@@ -270,9 +270,9 @@ namespace DRALAVO.Mims.Client.RestAPI
 
                 // The format string fills placeholder {0} only. A URL without placeholders is
                 // returned unchanged.
-                url = String.Format(url, UserName);
+                url = String.Format(url, userName);
                 // Default credentials make the handler sign in as the current Windows user.
-                System.Net.Http.HttpClientHandler clientHandler = new HttpClientHandler { UseDefaultCredentials = true };
+                HttpClientHandler clientHandler = new HttpClientHandler { UseDefaultCredentials = true };
                 using (var client = new HttpClient(clientHandler))
                 {
                     var response = await client.GetAsync(url);
@@ -287,7 +287,7 @@ namespace DRALAVO.Mims.Client.RestAPI
                 }
             }
             catch
-            {//do ntohing
+            {
                 // Every failure returns null, so callers see failure only as an empty JwtToken.
                 return null;
             }
@@ -303,10 +303,10 @@ namespace DRALAVO.Mims.Client.RestAPI
         /// </summary>
         /// <param name="url"></param>
         /// <param name="token"></param>
-        /// <param name="RefreshToken"></param>
-        /// <param name="UserName"></param>
+        /// <param name="refreshToken"></param>
+        /// <param name="userName"></param>
         /// <param name="password"></param>
-        private async Task<string> JwtHttpRequest(string url, string token, string RefreshToken, string UserName, string password = "")
+        private async Task<string> JwtHttpRequest(string url, string token, string refreshToken, string userName, string password = "")
         {
             try
             {
@@ -314,8 +314,8 @@ namespace DRALAVO.Mims.Client.RestAPI
 
                 // Placeholders {0}, {1} and {2} take the token, refresh token and user name, in
                 // that order.
-                url = String.Format(url, token, RefreshToken, UserName);
-                System.Net.Http.HttpClientHandler clientHandler = new HttpClientHandler { UseDefaultCredentials = true };
+                url = String.Format(url, token, refreshToken, userName);
+                HttpClientHandler clientHandler = new HttpClientHandler { UseDefaultCredentials = true };
 
                 // Set the UserName and Password for NTLM authentication
                 if (!string.IsNullOrWhiteSpace(password))
@@ -323,7 +323,7 @@ namespace DRALAVO.Mims.Client.RestAPI
                     // An explicit credential takes the place of the current-user default
                     // credentials.
                     clientHandler.UseDefaultCredentials = false;
-                    clientHandler.Credentials = new System.Net.NetworkCredential(UserName, password);
+                    clientHandler.Credentials = new System.Net.NetworkCredential(userName, password);
                 }
 
                 using (var client = new HttpClient(clientHandler))
@@ -338,7 +338,7 @@ namespace DRALAVO.Mims.Client.RestAPI
                 }
             }
             catch
-            {//do ntohing
+            {
                 return null;
             }
             finally

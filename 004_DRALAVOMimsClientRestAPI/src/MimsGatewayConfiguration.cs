@@ -77,8 +77,7 @@ namespace DRALAVO.Mims.Client.RestAPI
 
         /// <summary>  
         /// Use GetConfigurationXmlsAsync to retrieve all saved Configuration
-        /// Xml definitions; these may be date written or implicated into a method
-        /// of call named GetXml
+        /// Xml definitions
         /// </summary>
         /// <returns></returns>
         public Task<IEnumerable<MimsConfigurationXml>> GetConfigurationXmlsAsync()
@@ -98,8 +97,7 @@ namespace DRALAVO.Mims.Client.RestAPI
         }
 
         /// <summary>  
-        /// Use DeleteConfigurationXml to delete a saved Configuration Xml; this 
-        /// will NOT be implicated by any other caller definition.
+        /// Use DeleteConfigurationXml to delete a saved Configuration Xml.
         /// </summary>
         /// <returns></returns>
         public Task<GuidClass> DeleteConfigurationXml(Guid id)
@@ -113,7 +111,7 @@ namespace DRALAVO.Mims.Client.RestAPI
                 // digits in groups of 8-4-4-4-12, for example
                 // 0f8fad5b-d9cb-469f-a165-70867728950e. The url then reads
                 // api/configuration/xml/0f8fad5b-d9cb-469f-a165-70867728950e.
-                string url = string.Format($"api/configuration/xml/{id}");
+                string url = $"api/configuration/xml/{id}";
                 return DeleteAsync<GuidClass>(url);
             }
             finally
@@ -124,8 +122,7 @@ namespace DRALAVO.Mims.Client.RestAPI
 
         /// <summary>  
         /// Use GetConfigurationXmlByNameAsync to retrieve saved Configuration
-        /// Xml definitions by the name provided; this may be date written or 
-        /// implicated into a method of call named GetXml
+        /// Xml definitions by the name provided
         /// </summary>
         /// <returns></returns>
         public Task<IEnumerable<MimsConfigurationXml>> GetConfigurationXmlByNameAsync(string name)
@@ -150,8 +147,7 @@ namespace DRALAVO.Mims.Client.RestAPI
 
         /// <summary>  
         /// Use GetConfigurationXmlByIdAsync to retrieve saved Configuration
-        /// Xml definitions; this may be date written or implicated into a
-        /// method of call named GetXml
+        /// Xml definitions
         /// </summary>
         /// <returns></returns>
         public Task<MimsConfigurationXml> GetConfigurationXmlByIdAsync(Guid id)
@@ -161,7 +157,7 @@ namespace DRALAVO.Mims.Client.RestAPI
                 Log.Enter("GetConfigurationXmlById");
                 // This is a single object rather than a sequence, because an id names at most one
                 // definition.
-                string url = string.Format($"api/configuration/xml/{id}");
+                string url = $"api/configuration/xml/{id}";
                 return Get<MimsConfigurationXml>(url);
             }
             finally
@@ -172,7 +168,7 @@ namespace DRALAVO.Mims.Client.RestAPI
 
         /// <summary>  
         /// Use GetConfigurationXamlsAsync to retrieve all Configuration Xaml
-        /// definitions; this may be date written to the server.
+        /// definitions.
         /// </summary>
         /// <returns></returns>
         public Task<IEnumerable<MimsXamlDefinition>> GetConfigurationXamlsAsync()
@@ -190,7 +186,7 @@ namespace DRALAVO.Mims.Client.RestAPI
 
         /// <summary>  
         /// Use GetConfigurationXamlByNameAsync to retrieve saved Configuration
-        /// Xaml definitions by the name provided; this may be date written  
+        /// Xaml definitions by the name provided
         /// </summary>
         /// <returns></returns>
         public Task<IEnumerable<MimsXamlDefinition>> GetConfigurationXamlByNameAsync(string name)
@@ -211,7 +207,7 @@ namespace DRALAVO.Mims.Client.RestAPI
 
         /// <summary>  
         /// Use GetConfigurationXamlByIdAsync to retrieve saved Configuration
-        /// Xaml definitions; this may be date written.
+        /// Xaml definitions.
         /// </summary>
         /// <returns></returns>
         public Task<MimsXamlDefinition> GetConfigurationXamlByIdAsync(Guid id)
@@ -219,7 +215,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(GetConfigurationXamlByIdAsync));
-                string url = string.Format($"api/configuration/xaml/{id}");
+                string url = $"api/configuration/xaml/{id}";
                 return Get<MimsXamlDefinition>(url);
             }
             finally
@@ -229,7 +225,7 @@ namespace DRALAVO.Mims.Client.RestAPI
         }
 
         /// <summary>  
-        /// Use GetSyncSetsAsync to retrieve saved SyncSets; this may be date written.
+        /// Use GetSyncSetsAsync to retrieve saved SyncSets.
         /// </summary>
         /// <returns></returns>
         public Task<IEnumerable<MimsSyncSet>> GetSyncSetsAsync()
@@ -247,7 +243,7 @@ namespace DRALAVO.Mims.Client.RestAPI
 
         /// <summary>
         /// Use GetSyncSetByNameAsync to retrieve a saved SyncSet by the
-        /// given name parameter; this may be date written.
+        /// given name parameter.
         /// </summary>
         /// <returns></returns>
         public Task<IEnumerable<MimsSyncSet>> GetSyncSetByNameAsync(string name)
@@ -268,7 +264,7 @@ namespace DRALAVO.Mims.Client.RestAPI
 
         /// <summary>
         /// Use GetSyncSetByIdAsync to retrieve a saved SyncSet by the
-        /// given id parameter; this may be date written.
+        /// given id parameter.
         /// </summary>
         /// <returns></returns>
         public Task<MimsSyncSet> GetSyncSetByIdAsync(Guid id)
@@ -278,7 +274,7 @@ namespace DRALAVO.Mims.Client.RestAPI
                 Log.Enter(nameof(GetSyncSetByIdAsync));
                 // For an id, the segment holds the Guid in "D" format, so the by-name and by-id
                 // routes share api/configuration/syncset/{segment}.
-                string url = string.Format($"api/configuration/syncset/{id}");
+                string url = $"api/configuration/syncset/{id}";
                 return Get<MimsSyncSet>(url);
             }
             finally
@@ -298,7 +294,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter("SaveAvlConfiguration");
-                var rq = string.Format($"api/configuration/avl");
+                var rq = "api/configuration/avl";
                 // The Avl, client and server configurations each have one fixed path with no id.
                 // Each save therefore replaces the single stored configuration of that kind.
                 return Put<MimsAVLConfiguration, GuidClass>(avl, rq);
@@ -318,7 +314,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter("SaveClientConfiguration");
-                var rq = string.Format($"api/configuration/client");
+                var rq = "api/configuration/client";
                 return Put<MimsClientConfiguration, GuidClass>(client, rq);
             }
             finally
@@ -336,7 +332,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter("SaveServerConfiguration");
-                var rq = string.Format($"api/configuration/server");
+                var rq = "api/configuration/server";
                 return Put<MimsServerConfiguration, GuidClass>(server, rq);
             }
             finally
@@ -347,7 +343,7 @@ namespace DRALAVO.Mims.Client.RestAPI
 
         /// <summary>  
         /// Use SaveConfigurationXmlAsync to persist a saved Configuration
-        /// Xml definitions; this may be date written.
+        /// Xml definitions.
         /// </summary>
         /// <returns></returns>
         public Task<GuidClass> SaveConfigurationXmlAsync(MimsConfigurationXml xml)
@@ -367,7 +363,7 @@ namespace DRALAVO.Mims.Client.RestAPI
 
         /// <summary>  
         /// Use SaveConfigurationXamlAsync to persist a saved Configuration
-        /// Xaml definition; this may be date written.
+        /// Xaml definition.
         /// </summary>
         /// <returns></returns>
         public Task<GuidClass> SaveConfigurationXamlAsync(MimsXamlDefinition xaml)
@@ -384,8 +380,7 @@ namespace DRALAVO.Mims.Client.RestAPI
         }
 
         /// <summary>  
-        /// Use SaveSyncSetAsync to persist a saved SyncSet; this may
-        /// be date written.
+        /// Use SaveSyncSetAsync to persist a saved SyncSet.
         /// </summary>
         /// <returns></returns>
         public Task<GuidClass> SaveSyncSetAsync(MimsSyncSet syncSet)
@@ -436,7 +431,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(CleanupGroupIncrementalAsync));
-                var rq = string.Format($"api/configuration/groups/{groupId}/incrementals/cleanup");
+                var rq = $"api/configuration/groups/{groupId}/incrementals/cleanup";
                 // The server replies with a BoolClass. The method is typed as a plain Task, so
                 // that value is not exposed to callers; they can only await completion or a fault.
                 return Put<IList<GuidClass>, BoolClass>(assignedIds, rq);
@@ -458,7 +453,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(CleanupGroupSnapshotsAsync));
-                var rq = string.Format($"api/configuration/groups/{groupId}/snapshots/cleanup");
+                var rq = $"api/configuration/groups/{groupId}/snapshots/cleanup";
                 // This has the same shape as the incremental cleanup, but under the "snapshots"
                 // segment. The response value is likewise hidden behind the plain Task.
                 return Put<IList<GuidClass>, BoolClass>(assignedIds, rq);
@@ -472,14 +467,14 @@ namespace DRALAVO.Mims.Client.RestAPI
 
         /// <summary>
         /// Use GetGroupItemsByIdAsync to retrieve the MimsConfigurationItems
-        /// from a MimsConfigurationGroup id; this may be date written.
+        /// from a MimsConfigurationGroup id.
         /// </summary>
         public Task<IEnumerable<MimsConfigurationItem>> GetGroupItemsByIdAsync(Guid id)
         {
             // This call is also not logged. The group id fills the path, so Guid.Empty still
             // produces a valid url,
             // api/configuration/groups/00000000-0000-0000-0000-000000000000/items.
-            var url = string.Format($"api/configuration/groups/{id}/items");
+            var url = $"api/configuration/groups/{id}/items";
             return Get<IEnumerable<MimsConfigurationItem>>(url);
         }
 
@@ -490,7 +485,7 @@ namespace DRALAVO.Mims.Client.RestAPI
         /// <returns></returns>
         public Task<IEnumerable<MimsConfigurationItem>> GetGroupOverrideItemsByIdAsync(Guid id)
         {
-            var url = string.Format($"api/configuration/groups/{id}/overrideitems");
+            var url = $"api/configuration/groups/{id}/overrideitems";
             // "overrideitems" sits beside "items" under the same group. The id given here is the
             // group whose items override others.
             return Get<IEnumerable<MimsConfigurationItem>>(url);
@@ -506,7 +501,7 @@ namespace DRALAVO.Mims.Client.RestAPI
                 Log.Enter("SaveGroupItem");
                 // The item travels in the body. The group it belongs to is chosen only by the
                 // path.
-                var rq = string.Format($"api/configuration/groups/{groupId}/items");
+                var rq = $"api/configuration/groups/{groupId}/items";
                 return Put<MimsConfigurationItem, GuidClass>(item, rq);
             }
             finally
@@ -526,7 +521,7 @@ namespace DRALAVO.Mims.Client.RestAPI
                 // item.ID is read while the url is built. A null item therefore throws
                 // NullReferenceException before any request is made, and Log.Exit still runs
                 // through the finally block.
-                var url = string.Format($"api/configuration/groups/{groupId}/items/{item.ID}");
+                var url = $"api/configuration/groups/{groupId}/items/{item.ID}";
                 return DeleteAsync<GuidClass>(url);
             }
             finally
@@ -544,7 +539,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(GetItemTypesAsync));
-                var rq = string.Format($"api/configuration/itemtypes");
+                var rq = "api/configuration/itemtypes";
                 // The Task is stored and then returned unchanged. Nothing waits here, so Log.Exit
                 // runs before the request completes.
                 var result = Get<IEnumerable<MimsConfigurationItemType>>(rq);
@@ -565,7 +560,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(SaveItemTypeAsync));
-                var rq = string.Format($"api/configuration/itemtypes");
+                var rq = "api/configuration/itemtypes";
                 return Put<MimsConfigurationItemType, GuidClass>(item, rq);
             }
             finally
@@ -585,7 +580,7 @@ namespace DRALAVO.Mims.Client.RestAPI
                 Log.Enter(nameof(DeleteItemTypeAsync));
                 // The whole item is passed in, but only its ID reaches the server. A null item
                 // fails before any request is sent.
-                var rq = string.Format($"api/configuration/itemtypes/{item.ID}");
+                var rq = $"api/configuration/itemtypes/{item.ID}";
                 // The GuidClass reply is not visible to callers, because the method returns a
                 // plain Task.
                 return DeleteAsync<GuidClass>(rq);
@@ -606,7 +601,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(GetGroupSnapshotsAsync));
-                var rq = string.Format($"api/configuration/groups/{groupId}/snapshots");
+                var rq = $"api/configuration/groups/{groupId}/snapshots";
                 return Get<IEnumerable<MimsGeodatabaseSnapshot>>(rq);
             }
             finally
@@ -625,7 +620,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter("SaveGroupItem");
-                var rq = string.Format($"api/configuration/groups/{groupId}/snapshots/{snapshotId}");
+                var rq = $"api/configuration/groups/{groupId}/snapshots/{snapshotId}";
                 // This "save" sends both ids in the path with no body. The association is made by
                 // the route alone, so both Guids must be present and in this order: the group,
                 // then the snapshot.
@@ -648,7 +643,7 @@ namespace DRALAVO.Mims.Client.RestAPI
                 Log.Enter(nameof(DeleteGroupSnapshotAsync));
                 // The path is identical to the one used to save the association. Only the HTTP
                 // method separates linking from unlinking.
-                var rq = string.Format($"api/configuration/groups/{groupId}/snapshots/{snapshotId}");
+                var rq = $"api/configuration/groups/{groupId}/snapshots/{snapshotId}";
                 return DeleteAsync<GuidClass>(rq);
             }
             finally
@@ -666,7 +661,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(GetGroupIncrementalsAsync));
-                var rq = string.Format($"api/configuration/groups/{groupId}/incrementals");
+                var rq = $"api/configuration/groups/{groupId}/incrementals";
                 return Get<IEnumerable<MimsArcGISServerIncremental>>(rq);
             }
             finally
@@ -684,7 +679,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(SaveGroupIncrementalAsync));
-                var rq = string.Format($"api/configuration/groups/{groupId}/incrementals/{incrementalId}");
+                var rq = $"api/configuration/groups/{groupId}/incrementals/{incrementalId}";
                 // The incremental is linked by path ids alone, like snapshots. The group id comes
                 // first.
                 return Get<GuidClass>(rq);
@@ -704,7 +699,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try 
             {
                 Log.Enter(nameof(DeleteGroupIncrementalAsync));
-                var rq = string.Format($"api/configuration/groups/{groupId}/incrementals/{incrementalId}");
+                var rq = $"api/configuration/groups/{groupId}/incrementals/{incrementalId}";
                 // This removes the link at the same path used to create it.
                 return DeleteAsync<GuidClass>(rq);
             }
@@ -724,7 +719,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(GetGroupSnapshotsAsync));
-                var rq = string.Format($"api/configuration/groups/{groupId}/basemaps");
+                var rq = $"api/configuration/groups/{groupId}/basemaps";
                 return Get<IEnumerable<MimsBasemap>>(rq);
             }
             finally
@@ -742,7 +737,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(GetGroupWebMapsAsync));
-                var rq = string.Format($"api/configuration/groups/{groupId}/webmaps");
+                var rq = $"api/configuration/groups/{groupId}/webmaps";
                 return Get<IEnumerable<MimsConfigurationGroupWebMap>>(rq);
             }
             finally
@@ -761,7 +756,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(SaveGroupBasemapAsync));
-                var rq = string.Format($"api/configuration/groups/{groupId}/basemaps/{basemapId}");
+                var rq = $"api/configuration/groups/{groupId}/basemaps/{basemapId}";
                 // The basemap is linked through its id in the path. Web maps, by contrast, are
                 // sent whole in the body.
                 return Get<GuidClass>(rq);
@@ -781,7 +776,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(SaveGroupWebMapAsync));
-                var rq = string.Format($"api/configuration/groups/{groupId}/webmaps");
+                var rq = $"api/configuration/groups/{groupId}/webmaps";
                 // The web map object is the body, and the group is chosen by the path. Any id the
                 // web map carries rides inside the object.
                 return Put<MimsConfigurationGroupWebMap, GuidClass>(webmap, rq);
@@ -801,7 +796,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(DeleteGroupBasemapAsync));
-                var rq = string.Format($"api/configuration/groups/{groupId}/basemaps/{basemapId}");
+                var rq = $"api/configuration/groups/{groupId}/basemaps/{basemapId}";
                 return DeleteAsync<GuidClass>(rq);
             }
             finally
@@ -819,7 +814,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try 
             {
                 Log.Enter(nameof(DeleteGroupWebMapAsync));
-                var rq = string.Format($"api/configuration/groups/{groupId}/webmaps/{webMapId}");
+                var rq = $"api/configuration/groups/{groupId}/webmaps/{webMapId}";
                 // Deleting takes only the web map id, even though the save sent the whole object.
                 return DeleteAsync<GuidClass>(rq);
             }
@@ -837,7 +832,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(GetSnapshotConfigurationAsync));
-                var rq = string.Format($"api/configuration/snapshot");
+                var rq = "api/configuration/snapshot";
                 // There is one fixed path for read and save. The delete adds the configuration's
                 // ID to the path.
                 return Get<MimsSnapshotConfiguration>(rq);
@@ -856,7 +851,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(SaveSnapshotConfigurationAsync));
-                var rq = string.Format($"api/configuration/snapshot");
+                var rq = "api/configuration/snapshot";
                 return Put<MimsSnapshotConfiguration, GuidClass>(snapshot, rq);
             }
             finally
@@ -874,7 +869,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             {
                 Log.Enter(nameof(DeleteSnapshotConfigurationAsync));
                 // snapshot.ID is read here, so a null argument throws before any request is made.
-                var rq = string.Format($"api/configuration/snapshot/{snapshot.ID}");
+                var rq = $"api/configuration/snapshot/{snapshot.ID}";
                 return DeleteAsync<GuidClass>(rq);
             }
             finally
@@ -922,8 +917,7 @@ namespace DRALAVO.Mims.Client.RestAPI
         }
 
         /// <summary>
-        /// Use GetSnapshotPluginByIdAsync to retrieve a MimsSnapshotPlugin by id;
-        /// this may be date written.
+        /// Use GetSnapshotPluginByIdAsync to retrieve a MimsSnapshotPlugin by id.
         /// </summary>
         /// <returns></returns>
         public Task<MimsSnapshotPlugin> GetSnapshotPluginByIdAsync(Guid id)
@@ -931,7 +925,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(GetSnapshotPluginByIdAsync));
-                string url = string.Format($"api/configuration/snapshot/plugins/{id}");
+                string url = $"api/configuration/snapshot/plugins/{id}";
                 return Get<MimsSnapshotPlugin>(url);
             }
             finally
@@ -950,7 +944,7 @@ namespace DRALAVO.Mims.Client.RestAPI
                 Log.Enter(nameof(DeleteSyncSetAsync));
                 // The delete uses the singular "syncset" route with the item's ID, and it reads
                 // item.ID before sending. A null item throws here.
-                var rq = string.Format($"api/configuration/syncset/{item.ID}");
+                var rq = $"api/configuration/syncset/{item.ID}";
                 return DeleteAsync<GuidClass>(rq);
             }
             finally
@@ -984,7 +978,7 @@ namespace DRALAVO.Mims.Client.RestAPI
 
         /// <summary>  
         /// Use GetConfigurationItemsByTypeAsync to retrieve all Configuration Items by
-        /// the id of the MimsConfigurationItemType; these may be date written
+        /// the id of the MimsConfigurationItemType
         /// </summary>
         /// <returns></returns>
         public Task<IEnumerable<MimsConfigurationItem>> GetConfigurationItemsByTypeAsync(Guid typeId)
@@ -994,7 +988,7 @@ namespace DRALAVO.Mims.Client.RestAPI
                 Log.Enter(nameof(GetConfigurationItemsByTypeAsync));
                 // The items are found through their type's id, under the "itemtypes" route, not
                 // through a group.
-                string url = string.Format($"api/configuration/itemtypes/{typeId}/items");
+                string url = $"api/configuration/itemtypes/{typeId}/items";
                 return Get<IEnumerable<MimsConfigurationItem>>(url);
             }
             finally
@@ -1004,8 +998,7 @@ namespace DRALAVO.Mims.Client.RestAPI
         }
 
         /// <summary>  
-        /// Use SaveConfigurationItemsAsync to persist the provided Configuration Items; 
-        /// these may be date written.
+        /// Use SaveConfigurationItemsAsync to persist the provided Configuration Items.
         /// </summary>
         /// <returns></returns>
         public Task<BoolClass> SaveConfigurationItemsAsync(IEnumerable<MimsConfigurationItem> items)
@@ -1015,7 +1008,7 @@ namespace DRALAVO.Mims.Client.RestAPI
                 Log.Enter(nameof(SaveConfigurationItemsAsync));
                 // Many items are sent in one PUT to a path with no group or type id. The server
                 // answers with a single BoolClass for the whole batch, not an id per item.
-                var rq = string.Format($"api/configuration/items");
+                var rq = "api/configuration/items";
                 return Put<IEnumerable<MimsConfigurationItem>, BoolClass>(items, rq);
             }
             finally
@@ -1033,7 +1026,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(GetClientDataServicesAsync));
-                string url = string.Format($"api/configuration/dataservices");
+                string url = "api/configuration/dataservices";
                 return Get<IEnumerable<MimsClientDataService>>(url);
             }
             finally
@@ -1071,7 +1064,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(GetClientDataServiceByIdAsync));
-                string url = string.Format($"api/configuration/dataservices/{id}");
+                string url = $"api/configuration/dataservices/{id}";
                 return Get<MimsClientDataService>(url);
             }
             finally
@@ -1089,7 +1082,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(SaveClientDataService));
-                var rq = string.Format($"api/configuration/dataservices");
+                var rq = "api/configuration/dataservices";
                 // The service is created or updated by its body. The reply wraps the stored id.
                 return Put<MimsClientDataService, GuidClass>(dataservice, rq);
             }
@@ -1108,7 +1101,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter(nameof(DeleteClientDataService));
-                var rq = string.Format($"api/configuration/dataservices/{id}");
+                var rq = $"api/configuration/dataservices/{id}";
                 // Unlike most deletes here, this one is typed to read a BoolClass and passes it on
                 // to the caller.
                 return DeleteAsync<BoolClass>(rq);

@@ -28,7 +28,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
 				Log?.Enter(nameof(GetTasksAsync));
-                string fragment = $@"api/tasks";
+                string fragment = "api/tasks";
                 return Get<IEnumerable<MimsControlledTask>>(fragment);
             }
             finally
@@ -142,7 +142,7 @@ namespace DRALAVO.Mims.Client.RestAPI
 					CheckCancellation(token);
 
 					RequestStatus requestStatus = await GetRequestStatusAsync(requestID.Guid);
-					// Error also counts as complete here, which ends the loop. The branch below
+					// Failed also counts as complete here, which ends the loop. The branch below
 					// throws before the normal result read is reached.
 					done = IsRequestComplete(requestStatus);
 
@@ -209,8 +209,7 @@ namespace DRALAVO.Mims.Client.RestAPI
 				Log?.Enter(nameof(RequestProcessTaskAsync));
                 // A fresh GUID is made on the client for every call. Repeating the call creates a
                 // new request rather than replacing the earlier one.
-                MimsControlledTaskRequest rest = CreateControlledTaskRequest(id, request);
-                return SaveRequestAsync(rest);
+                return SaveRequestAsync(CreateControlledTaskRequest(id, request));
             }
             finally
             {
@@ -270,7 +269,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
 				Log?.Enter(nameof(IsRequestComplete));
-                // Both Complete and Error are final states. Any other status, including Unknown,
+                // Both Complete and Failed are final states. Any other status, including None,
                 // keeps a caller polling.
                 return status == RequestStatus.Complete || status == RequestStatus.Failed;
             }
@@ -355,21 +354,17 @@ namespace DRALAVO.Mims.Client.RestAPI
 			{
 				Log?.Enter(nameof(CreateControlledTaskRequest));
 
-				Guid requestId = Guid.NewGuid();
-
-				// The status starts as Unknown, which counts as not complete until the server
+				// The status starts as None, which counts as not complete until the server
 				// changes it.
-				MimsControlledTaskRequest rest = new MimsControlledTaskRequest()
+				return new MimsControlledTaskRequest()
 				{
-					ID = requestId,
+					ID = Guid.NewGuid(),
 					Status = RequestStatus.None,
 					TaskID = taskId,
 					RequestData = JsonConvert.SerializeObject(requestData),
 					RequestUserName = string.IsNullOrWhiteSpace(requestData?.RequestUserName) ? "Unknown": requestData.RequestUserName,
 					RequestSubmitDate = DateTime.UtcNow
                 };
-
-				return rest;
 			}
 			finally
 			{

@@ -19,7 +19,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter("GetDevicesAsync");
-                var url = string.Format("api/devices");
+                var url = "api/devices";
                 return Get<IEnumerable<MimsDevice>>(url, true);
             }
             finally
@@ -71,7 +71,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter("SaveDevice");
-                var url = string.Format("api/devices");
+                var url = "api/devices";
                 return Put<MimsDevice, GuidClass>(device, url);
             }
             finally

@@ -76,7 +76,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter("SaveIncremental");
-                var url = string.Format("api/geodata/ags/incremental");
+                var url = "api/geodata/ags/incremental";
                 return Put<MimsArcGISServerIncremental, GuidClass>(incremental, url);
             }
             finally
@@ -159,7 +159,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter("SaveSnapshot");
-                var url = string.Format("api/geodata/snapshots");
+                var url = "api/geodata/snapshots";
                 return Put<MimsGeodatabaseSnapshot, GuidClass>(snapshot, url);
             }
             finally
@@ -224,7 +224,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter("UpdateSyncStatus");
-                var url = string.Format("api/geodata/ags/incremental/syncstatus");
+                var url = "api/geodata/ags/incremental/syncstatus";
                 return Put<MimsIncrementalClientSyncStatus, GuidClass>(status, url);
             }
             finally
@@ -270,7 +270,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter("SaveBasemap");
-                var url = string.Format("api/geodata/basemaps");
+                var url = "api/geodata/basemaps";
                 return Put<MimsBasemap, GuidClass>(basemap, url);
             }
             finally
@@ -311,7 +311,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter("SaveWebMap");
-                var url = string.Format("api/geodata/webmaps");
+                var url = "api/geodata/webmaps";
                 return Put<MimsWebMap, GuidClass>(webmap, url);
             }
             finally

@@ -328,17 +328,17 @@ namespace DRALAVO.Mims.Client.RestAPI
             {
                 Log.DebugFormat("Calling PutFileAsync with - '{0}'", fragmentURL);
 
-                HttpContent FileState = new StringContent(JsonConvert.SerializeObject(requestData));
-                var FileStream = new StreamContent(new FileStream(fileName, FileMode.Open, FileAccess.Read));
+                HttpContent fileState = new StringContent(JsonConvert.SerializeObject(requestData));
+                var fileContent = new StreamContent(new FileStream(fileName, FileMode.Open, FileAccess.Read));
 
                 //This seems to indicate that we are uploading a file
                 //http://stackoverflow.com/questions/7849903/adding-filename-to-httpcontent
-                FileStream.Headers.ContentDisposition = new ContentDispositionHeaderValue("attachment")
+                fileContent.Headers.ContentDisposition = new ContentDispositionHeaderValue("attachment")
                 {
                     FileName = Path.GetFileName(fileName)
                 };
-                content.Add(FileStream);
-                content.Add(FileState, "FileState");
+                content.Add(fileContent);
+                content.Add(fileState, "FileState");
                 FileInfo fi = new FileInfo(fileName);
                 // Chooses the reporting step from the file size: above 1 GB it reports every 100
                 // MB, below 100 MB every 1 MB, and otherwise every 10 MB.
@@ -376,7 +376,7 @@ namespace DRALAVO.Mims.Client.RestAPI
                         using (MultipartFormDataContent retry = new MultipartFormDataContent())
                         {
                             var retryFile = new StreamContent(new FileStream(fileName, FileMode.Open, FileAccess.Read));
-                            retryFile.Headers.ContentDisposition = FileStream.Headers.ContentDisposition;
+                            retryFile.Headers.ContentDisposition = fileContent.Headers.ContentDisposition;
                             retry.Add(retryFile);
                             retry.Add(new StringContent(JsonConvert.SerializeObject(requestData)), "FileState");
                             response = await client.PutAsync(fragmentURL, retry).ConfigureAwait(false);
@@ -633,13 +633,13 @@ namespace DRALAVO.Mims.Client.RestAPI
             }
         }
 
-        private async Task<string> GetJwtFromUserName(string url, string UserName)
+        private async Task<string> GetJwtFromUserName(string url, string userName)
         {
             try
             {
                 Log.Enter("GetJwtFromUserName");
 
-                url = string.Format(url, UserName);
+                url = string.Format(url, userName);
 
                 string jwtToken;
 

@@ -19,7 +19,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter("GetUsersAsync");
-                var url = string.Format("api/users");
+                var url = "api/users";
                 return Get<IEnumerable<MimsUser>>(url, true);
             }
             finally
@@ -69,7 +69,7 @@ namespace DRALAVO.Mims.Client.RestAPI
             try
             {
                 Log.Enter("SaveUser");
-                var url = string.Format("api/users");
+                var url = "api/users";
                 return Put<MimsUser, GuidClass>(user, url);
             }
             finally
