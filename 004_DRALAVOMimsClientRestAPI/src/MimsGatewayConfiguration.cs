@@ -540,10 +540,8 @@ namespace DRALAVO.Mims.Client.RestAPI
             {
                 Log.Enter(nameof(GetItemTypesAsync));
                 var rq = "api/configuration/itemtypes";
-                // The Task is stored and then returned unchanged. Nothing waits here, so Log.Exit
-                // runs before the request completes.
-                var result = Get<IEnumerable<MimsConfigurationItemType>>(rq);
-                return result;
+                // Nothing waits here, so Log.Exit runs before the request completes.
+                return Get<IEnumerable<MimsConfigurationItemType>>(rq);
             }
             finally
             {
