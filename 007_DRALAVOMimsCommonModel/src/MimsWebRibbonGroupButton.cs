@@ -19,7 +19,7 @@ namespace DRALAVO.Mims.Common.Model
         public Guid ButtonID { get; set; }
 
         /// <summary>
-        /// Orders buttons within one group; the shown code does not force values to be unique.
+        /// Orders buttons within one group; nothing forces the values to be unique.
         /// </summary>
         public int Sequence { get; set; }
 

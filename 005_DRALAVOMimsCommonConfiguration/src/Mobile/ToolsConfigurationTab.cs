@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 namespace DRALAVO.Mims.Common.Configuration.Mobile
 {
 	/// <summary>
-	/// Tab holding tool groups; no other shown type refers to it.
+	/// Tab holding tool groups; no other type refers to it.
 	/// </summary>
 	[DataContract(Namespace = "http://configschemas.example/schemas/mobile/ToolsConfiguration.xsd", Name = "Tab")]
 	public class ToolsConfigurationTab
