@@ -55,7 +55,7 @@ namespace DRALAVO.Mims.Common.License
 
                 AuthenticationManager.Current.RegisterServer(serverInfo);
 
-                return await Task.FromResult<Credential>(null);
+                return null;
             }
             finally
             {
@@ -144,9 +144,7 @@ namespace DRALAVO.Mims.Common.License
                 }
                 else if (authenticationType == AuthenticationType.Network && !string.IsNullOrEmpty(userName) && !string.IsNullOrEmpty(password))
                 {
-                    ArcGISNetworkCredential arcGISNetworkCredential;
-                    credential = arcGISNetworkCredential = new ArcGISNetworkCredential { Credentials = new System.Net.NetworkCredential(userName, password) };
-                    arcGISNetworkCredential.ServiceUri = uri;
+                    credential = new ArcGISNetworkCredential { Credentials = new System.Net.NetworkCredential(userName, password), ServiceUri = uri };
 
                     // Add the credential to the AuthenticationManager.
                     AuthenticationManager.Current.AddCredential(credential);
