@@ -38,9 +38,7 @@ namespace DRALAVO.Mims.Common.Model
                 Log.Enter();
                 ConnectionFileModelPersistence cp = new ConnectionFileModelPersistence();
                 //	Read the settings from file
-                DatabaseConnection dc = cp.Deserialize();
-
-                return dc;
+                return cp.Deserialize();
             }
             finally
             {
@@ -57,9 +55,7 @@ namespace DRALAVO.Mims.Common.Model
         {
             ConnectionFileModelOpenPersistence cp = new ConnectionFileModelOpenPersistence();
             //	Read the settings from file
-            DatabaseConnection dc = cp.Deserialize();
-            
-            return dc;
+            return cp.Deserialize();
         }
 
         /// <summary>
@@ -97,9 +93,9 @@ namespace DRALAVO.Mims.Common.Model
                 Log.Enter();
                 DbProviderFactory providerFactory = null;
 
-                DatabaseConnection mydc = MimsModel.GetConnection();
+                DatabaseConnection connection = MimsModel.GetConnection();
                 // With no settings, this returns null without choosing a provider.
-                if (mydc == null)
+                if (connection == null)
                 {
                     Log.Info("Could not get database connection");
                     return null;
@@ -113,18 +109,18 @@ namespace DRALAVO.Mims.Common.Model
                 // The stored DatabaseType picks the ADO.NET provider. SQL Server is resolved by
                 // its invariant name through DbProviderFactories; SQLite and Oracle use Devart
                 // factories created directly.
-                if (mydc.DatabaseType == DatabaseType.SqlServer)
+                if (connection.DatabaseType == DatabaseType.SqlServer)
                     providerFactory = DbProviderFactories.GetFactory("System.Data.SqlClient");
-                else if (mydc.DatabaseType == DatabaseType.SQLite)
+                else if (connection.DatabaseType == DatabaseType.SQLite)
                     providerFactory = new Devart.Data.SQLite.SQLiteProviderFactory();
-                else if (mydc.DatabaseType == DatabaseType.Oracle)
-                    providerFactory = new global::Devart.Data.Oracle.OracleProviderFactory();
+                else if (connection.DatabaseType == DatabaseType.Oracle)
+                    providerFactory = new Devart.Data.Oracle.OracleProviderFactory();
 
                 Log.Debug("Creating database connection");
-                DbConnection c = providerFactory.CreateConnection();
+                DbConnection dbConnection = providerFactory.CreateConnection();
                 // The decrypted form of the stored string is what reaches the provider.
-                c.ConnectionString = mydc.DecryptedConnectionString;
-                return c;
+                dbConnection.ConnectionString = connection.DecryptedConnectionString;
+                return dbConnection;
 
             }
             finally
@@ -231,8 +227,8 @@ namespace DRALAVO.Mims.Common.Model
         {
             // The connection file is written first, then the details record is saved. A failure in
             // the second step leaves the file already updated.
-            ConnectionFileModelPersistence continuityConnectionFileModelconnectionFileModelPersistence = new ConnectionFileModelPersistence();
-            continuityConnectionFileModelconnectionFileModelPersistence.Serialize(connection);
+            ConnectionFileModelPersistence connectionFilePersistence = new ConnectionFileModelPersistence();
+            connectionFilePersistence.Serialize(connection);
 
             // The settings are copied field by field into the details record, including Password
             // and the override flag. A new field added to DatabaseConnection must be added here
@@ -258,8 +254,8 @@ namespace DRALAVO.Mims.Common.Model
         /// </summary>
         public static void SetOpenDatabaseConnection(DatabaseConnection connection)
         {
-            ConnectionFileModelOpenPersistence ModelOpenPersistence = new ConnectionFileModelOpenPersistence();
-            ModelOpenPersistence.Serialize(connection);           
+            ConnectionFileModelOpenPersistence openPersistence = new ConnectionFileModelOpenPersistence();
+            openPersistence.Serialize(connection);           
         }        
 
         /// <summary>

@@ -41,8 +41,7 @@ namespace DRALAVO.Mims.Common.Model
             {
                 // With no last name the result is just FirstName, for example "Ann"; with one it
                 // is "Smith, Ann". A null FirstName leaves a trailing ", ".
-                var displayName = (String.IsNullOrEmpty(LastName) ? "" : LastName + ", ") + FirstName;
-                return displayName;
+                return (String.IsNullOrEmpty(LastName) ? "" : LastName + ", ") + FirstName;
             }
         }
 
