@@ -807,7 +807,7 @@ namespace DRALAVO.Mims.Office.Configuration.Application.ViewModel
 
 				AddInManager.CleanupAddIns();
 
-				SaveSetings();
+				SaveSettings();
 
 				await UploadLogFile();
 			}
@@ -1015,8 +1015,8 @@ namespace DRALAVO.Mims.Office.Configuration.Application.ViewModel
         }
 		#endregion LoadOldSettings
 
-		#region SaveSetings
-		private void SaveSetings()
+		#region SaveSettings
+		private void SaveSettings()
         {
             try
             {
@@ -1046,7 +1046,7 @@ namespace DRALAVO.Mims.Office.Configuration.Application.ViewModel
                 log.Exit();
             }
         }
-		#endregion SaveSetings
+		#endregion SaveSettings
 
 		#region GetConfigurationPath
 		private string GetConfigurationPath()
@@ -1421,7 +1421,7 @@ namespace DRALAVO.Mims.Office.Configuration.Application.ViewModel
         }
 		#endregion ConfirmHttpRequest
 
-		#region DoOath
+		#region DoOauth
 		private async Task DoOauth()
 		{
 			try
@@ -1446,7 +1446,7 @@ namespace DRALAVO.Mims.Office.Configuration.Application.ViewModel
 				log.Exit();
 			}
 		}
-		#endregion DoOath
+		#endregion DoOauth
 		
 		#region RefreshOAuthDetails
 		private void RefreshOAuthDetails()
