@@ -31,7 +31,7 @@ namespace DRALAVO.Mims.Office.Configuration.Core
 			CloseControl = new RelayCommand(DoCloseControl);
 		}
 
-		public GalaSoft.MvvmLight.CommandWpf.RelayCommand CloseControl { get; protected set; }
+		public RelayCommand CloseControl { get; protected set; }
 
 		public bool IsInitialized
 		{
@@ -70,8 +70,7 @@ namespace DRALAVO.Mims.Office.Configuration.Core
 		{
 			// Re-indents the XML. Malformed input throws XmlException, and the XML declaration is
 			// dropped because XDocument.ToString omits it.
-			XDocument doc = XDocument.Parse(xml);
-			return doc.ToString();
+			return XDocument.Parse(xml).ToString();
 		}
 
 		protected void HandleException(Exception ex)

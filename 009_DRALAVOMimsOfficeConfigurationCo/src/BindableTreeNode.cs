@@ -22,7 +22,7 @@ namespace DRALAVO.Mims.Office.Configuration.Core
 
         public object SelectedItem
         {
-            get { return (object)GetValue(SelectedItemProperty); }
+            get { return GetValue(SelectedItemProperty); }
             set { SetValue(SelectedItemProperty, value); }
         }
 
@@ -45,8 +45,8 @@ namespace DRALAVO.Mims.Office.Configuration.Core
 
         private static void OnSelectedItemChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
-            var item = (sender as BindableSelectedItemBehavior);
-            var generator = item.AssociatedObject.ItemContainerGenerator;
+            var behavior = sender as BindableSelectedItemBehavior;
+            var generator = behavior.AssociatedObject.ItemContainerGenerator;
 
             // Before containers exist there is nothing to select; the StatusChanged handler
             // applies the value once they are generated.

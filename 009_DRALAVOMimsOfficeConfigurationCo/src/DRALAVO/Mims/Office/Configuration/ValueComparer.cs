@@ -42,17 +42,17 @@ namespace DRALAVO.Mims.Office.Configuration
 			const int start = 17;
 			const int multiplier = 23;
 
-			int c = start;
+			int hash = start;
 			foreach (Func<T, object> f in Properties)
 			{
 				var o = f(obj);
 				if (o == null)
-					c = (c * multiplier) - 1;
+					hash = (hash * multiplier) - 1;
 				else
-					c = (c * multiplier) + o.GetHashCode();
+					hash = (hash * multiplier) + o.GetHashCode();
 			}
 
-			return c;
+			return hash;
 		}
 		
 		public int Compare(T x, T y)
