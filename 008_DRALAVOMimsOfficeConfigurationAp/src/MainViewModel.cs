@@ -54,7 +54,6 @@ namespace DRALAVO.Mims.Office.Configuration.Application.ViewModel
 		private bool useBasicAuth = false;
 		private bool useWindowsAuth = false;
         private bool useOauthAuth = false;
-		private MimsAuthenticationType mimsAuthenticationType = MimsAuthenticationType.None;
         private bool saveUserNameAndPassword = false;
         private string userName;
         private string password;
