@@ -1181,7 +1181,7 @@ namespace DRALAVO.Mims.Office.Configuration.Application.ViewModel
 
 				AddInControl = addInProduct.UI;
 
-				WindowText = string.Format(@"MIMS Configuration - {0}", addInProduct.Name);
+				WindowText = string.Format("{0} - {1}", MIMSCONFIGURATIONTEXT, addInProduct.Name);
 
 				ShowSpecificAddIn = true;
 			}
